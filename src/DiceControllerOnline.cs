@@ -142,11 +142,11 @@ public class DiceControllerOnline : MonoBehaviour
             {
                 int id = GetComponentInParent<PlayerControllerOnline>().partnerId;
                 PlayerControllerOnline partner = GameObject.Find("GameController").GetComponent<GameContollerOnline>().GetPartner(id).GetComponent<PlayerControllerOnline>();
-                partner.CallCmdUpdateDice(num,num1);
+                partner.CmdUpdateDice(num,num1);
             }
             else
             {
-                GetComponentInParent<PlayerControllerOnline>().CallCmdUpdateDice(num,num1);
+                GetComponentInParent<PlayerControllerOnline>().CmdUpdateDice(num,num1);
             }
 
             PlayerPrefs.SetInt("dice", num);

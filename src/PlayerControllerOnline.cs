@@ -925,7 +925,7 @@ public class PlayerControllerOnline : NetworkBehaviour {
 	{
 		if (id != string.Empty) {
 			Debug.Log ("Getting player data");
-			string url = "http://203.0.113.10:8000/api/getuser/" + id;
+			string url = PlayerProfile.server + "/api/getuser/" + id;
 
 			UnityEngine.Networking.UnityWebRequest getRequest = UnityEngine.Networking.UnityWebRequest.Get(url);
 			yield return getRequest.SendWebRequest();

@@ -15,6 +15,10 @@ using Facebook.Unity;
 public class PlayerProfile : MonoBehaviour
 {
     public static PlayerProfile pProfile;
+    /// <summary>
+    /// The game's backend; every request is built from this address.
+    /// </summary>
+    public static string server = "http://203.0.113.10:8000";
     public string name;
     public string id;
     public int level;
@@ -94,11 +98,12 @@ public class PlayerProfile : MonoBehaviour
         {
             totalEarnings += coins;
         }
+        StartCoroutine(PostGold());
     }
     IEnumerator PostGold()
     {
-        yield return StartCoroutine(UpdateAttribute("coins_count", currentGold, "http://203.0.113.10:8000/api/updatecoins/" + id));
-        StartCoroutine(UpdateAttribute("totalEarnings", totalEarnings, "http://203.0.113.10:8000/api/updatetotalearning/" + id));
+        yield return StartCoroutine(UpdateAttribute("coins_count", currentGold, server + "/api/updatecoins/" + id));
+        StartCoroutine(UpdateAttribute("totalEarnings", totalEarnings, server + "/api/updatetotalearning/" + id));
     }
     public void AddDiamond(float diam)
     {
@@ -121,19 +126,20 @@ public class PlayerProfile : MonoBehaviour
         }
         PlayerPrefs.SetInt("twin", totalWon);
         GameManager.Instance.totalWin = totalWon;
+        StartCoroutine(PostGameResult(status, gameType));
     }
     IEnumerator PostGameResult(int status, int gameType)
     {
         if (gameType == 0)
         {
-            yield return StartCoroutine(UpdateAttribute("twoPlayerGames", twoPlayerGames, "http://203.0.113.10:8000/api/updatetwoplayer/" + id));
+            yield return StartCoroutine(UpdateAttribute("twoPlayerGames", twoPlayerGames, server + "/api/updatetwoplayer/" + id));
         }
         else if (gameType == 1)
         {
-            yield return StartCoroutine(UpdateAttribute("fourPlayerGames", fourPlayerGames, "http://203.0.113.10:8000/api/updatefourplayer/" + id));
+            yield return StartCoroutine(UpdateAttribute("fourPlayerGames", fourPlayerGames, server + "/api/updatefourplayer/" + id));
         }
-        yield return StartCoroutine(UpdateAttribute("game_won", totalWon, "http://203.0.113.10:8000/api/updategamewon/" + id));
-        StartCoroutine(UpdateAttribute("game_played", totalGames, "http://203.0.113.10:8000/api/updategameplayed/" + id));
+        yield return StartCoroutine(UpdateAttribute("game_won", totalWon, server + "/api/updategamewon/" + id));
+        StartCoroutine(UpdateAttribute("game_played", totalGames, server + "/api/updategameplayed/" + id));
     }
     #endregion
 
@@ -222,7 +228,7 @@ public class PlayerProfile : MonoBehaviour
         {
             print("Getting player data");
 
-            string url = "http://203.0.113.10:8000/api/getuser/" + id;
+            string url = server + "/api/getuser/" + id;
             UnityWebRequest getRequest = UnityWebRequest.Get(url);
 
             yield return getRequest.SendWebRequest();
@@ -275,7 +281,7 @@ public class PlayerProfile : MonoBehaviour
     {
         print("Getting player data");
 
-        string url = "http://203.0.113.10:8000/api/getuser/" + id;
+        string url = server + "/api/getuser/" + id;
         UnityWebRequest getRequest = UnityWebRequest.Get(url);
 
         yield return getRequest.SendWebRequest();
@@ -349,7 +355,7 @@ public class PlayerProfile : MonoBehaviour
     }
     public IEnumerator CreateNewUser(string id,string name)
     {
-        string url = "http://203.0.113.10:8000/api/signup";
+        string url = server + "/api/signup";
         UnityWebRequest getRequest = UnityWebRequest.Get(url);
 
         yield return getRequest.SendWebRequest();
@@ -412,14 +418,14 @@ public class PlayerProfile : MonoBehaviour
     #region BACKUP FUNCTION
     public IEnumerator PostProfile()
     {
-        yield return StartCoroutine(UpdateAttribute("coins_count", currentGold, "http://203.0.113.10:8000/api/updatecoins/" + id));
-        yield return StartCoroutine(UpdateAttribute("totalEarnings", totalEarnings, "http://203.0.113.10:8000/api/updatetotalearning/" + id));
-        yield return StartCoroutine(UpdateAttribute("totalTicketValue", currentDiamond, "http://203.0.113.10:8000/api/updatetotalticketvalue/" + id));
-        yield return StartCoroutine(UpdateAttribute("game_won", totalWon, "http://203.0.113.10:8000/api/updategamewon/" + id));
-        yield return StartCoroutine(UpdateAttribute("game_played", totalGames, "http://203.0.113.10:8000/api/updategameplayed/" + id));
-        yield return StartCoroutine(UpdateAttribute("twoPlayerGames", twoPlayerGames, "http://203.0.113.10:8000/api/updatetwoplayer/" + id));
-        yield return StartCoroutine(UpdateAttribute("fourPlayerGames",fourPlayerGames, "http://203.0.113.10:8000/api/updatefourplayer/" + id));
-        yield return StartCoroutine(UpdateAttribute("level", level, "http://203.0.113.10:8000/api/updatelevel/" + id));
+        yield return StartCoroutine(UpdateAttribute("coins_count", currentGold, server + "/api/updatecoins/" + id));
+        yield return StartCoroutine(UpdateAttribute("totalEarnings", totalEarnings, server + "/api/updatetotalearning/" + id));
+        yield return StartCoroutine(UpdateAttribute("totalTicketValue", currentDiamond, server + "/api/updatetotalticketvalue/" + id));
+        yield return StartCoroutine(UpdateAttribute("game_won", totalWon, server + "/api/updategamewon/" + id));
+        yield return StartCoroutine(UpdateAttribute("game_played", totalGames, server + "/api/updategameplayed/" + id));
+        yield return StartCoroutine(UpdateAttribute("twoPlayerGames", twoPlayerGames, server + "/api/updatetwoplayer/" + id));
+        yield return StartCoroutine(UpdateAttribute("fourPlayerGames",fourPlayerGames, server + "/api/updatefourplayer/" + id));
+        yield return StartCoroutine(UpdateAttribute("level", level, server + "/api/updatelevel/" + id));
         PlayerPrefs.SetInt("profileUploaded", 1);
 
 

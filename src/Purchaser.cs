@@ -64,7 +64,7 @@ public class Purchaser : MonoBehaviour, IStoreListener
         form.AddField("contact_number", contact.text);
         form.AddField("t_user", 1);
 
-        string url = "http://203.0.113.10:8000/api/api/newTransaction";
+        string url = PlayerProfile.server + "/api/api/newTransaction";
         UnityWebRequest getRequest = UnityWebRequest.Post(url, form);
         yield return getRequest.SendWebRequest();
         if (getRequest.isNetworkError)

@@ -1,0 +1,197 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using Facebook.Unity;
+using GooglePlayGames;
+using UnityEngine;
+using UnityEngine.Purchasing;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+/// <summary>
+/// Unity's part and no more: the build list, the scenes' objects, and the typed commands.
+/// </summary>
+public static partial class Host
+{
+    public static readonly string[] BuildList =
+    {
+        "LoginMenu", "GameConfiguration", "GamePlay 1", "OnlineWelcomeScene", "1On1GameConfiguration",
+        "4PlayerGameConfiguration", "GamePlay 2", "Modified1On1", "Modified4Player",
+    };
+
+    private static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>
+    {
+        ["LoginMenu"] = LoginMenu,
+    };
+
+    /// <summary>Points the game at the backend, sets up the device and opens the first scene.</summary>
+    public static void Start(GameServer server, string dataPath)
+    {
+        PlayerProfile.server = server.Url;
+        Directory.CreateDirectory(dataPath);
+        Application.persistentDataPath = dataPath;
+        PlayGamesPlatform.SetDeviceAccount("g-1001", "Play Games Player");
+        FB.SetDeviceAccount("fb-2002", "Facebook Player");
+        UnityPurchasing.Prices["coins10"] = "$1.00";
+        UnityPurchasing.Prices["coins50"] = "$5.00";
+        UnityPurchasing.Prices["coins100"] = "$10.00";
+        UnityPurchasing.Prices["coins500"] = "$20.00";
+        UnityPurchasing.Prices["coins1000"] = "$50.00";
+        Engine.BuildList = BuildList;
+        Engine.SceneBuilder = Build;
+        Engine.Open(BuildList[0]);
+    }
+
+    private static void Build(string scene)
+    {
+        Console.WriteLine("[scene] " + scene);
+        if (scenes.TryGetValue(scene, out Action build))
+        {
+            build();
+        }
+        else
+        {
+            Console.WriteLine("[scene] the host does not build " + scene + " yet: it opens empty");
+        }
+    }
+
+    /// <summary>Runs one typed command, then one frame; false for quit.</summary>
+    public static bool Command(string line)
+    {
+        string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0)
+        {
+            return true;
+        }
+        string rest(int from) => string.Join(" ", words.Skip(from));
+        switch (words[0])
+        {
+            case "tap" when words.Length > 1:
+                Each(Find(rest(1)), c => Engine.Invoke(c, "OnMouseDown"));
+                break;
+            case "press" when words.Length > 2:
+                GameObject target = Find(words[1]);
+                object[] args = words.Length > 3 ? new object[] { rest(3) } : new object[0];
+                if (target != null && !target.GetComponents<Component>().Any(c => Engine.Invoke(c, words[2], args)))
+                {
+                    Console.WriteLine("[host] " + words[1] + " has no " + words[2]);
+                }
+                break;
+            case "type" when words.Length > 1:
+                Each(Find(words[1]), c => { if (c is Text t) t.text = rest(2); });
+                break;
+            case "toggle" when words.Length > 2:
+                Each(Find(words[1]), c => { if (c is Toggle t) t.isOn = words[2] == "on"; });
+                break;
+            case "wait" when words.Length > 1:
+                Engine.Run(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture));
+                break;
+            case "show":
+                Console.Write(Show(words.Length > 1 ? Find(rest(1)) : null));
+                break;
+            case "scene":
+                Console.WriteLine(SceneManager.GetActiveScene().name);
+                break;
+            case "quit":
+                Application.Quit();
+                return false;
+            default:
+                Console.WriteLine("[host] commands: tap OBJECT, press OBJECT METHOD [ARG], type OBJECT TEXT, toggle OBJECT on|off, wait SECONDS, join, show [OBJECT], scene, quit");
+                break;
+        }
+        Engine.Frame();
+        return true;
+    }
+
+    private static GameObject Find(string name)
+    {
+        GameObject found = GameObject.Find(name);
+        if (found == null)
+        {
+            Console.WriteLine("[host] no active object " + name);
+        }
+        return found;
+    }
+
+    private static void Each(GameObject go, Action<Component> action)
+    {
+        go?.GetComponents<Component>().ToList().ForEach(action);
+    }
+
+    /// <summary>What the screen shows: the active objects, their texts and sprites.</summary>
+    public static string Show(GameObject root = null)
+    {
+        StringBuilder text = new StringBuilder();
+        void Line(GameObject go, int depth)
+        {
+            if (!go.activeSelf)
+            {
+                return;
+            }
+            text.Append(new string(' ', depth * 2)).Append(go.name);
+            if (go.transform.localScale == Vector3.zero)
+            {
+                text.Append(" (scaled to nothing)");
+            }
+            foreach (Component c in go.GetComponents<Component>())
+            {
+                switch (c)
+                {
+                    case Text t when t.text != string.Empty:
+                        text.Append(" \"").Append(t.text.Replace("\n", "\\n")).Append('"');
+                        break;
+                    case SpriteRenderer r when r.sprite != null:
+                        text.Append(" [").Append(r.sprite.name).Append(']');
+                        break;
+                    case Image i when i.sprite != null:
+                        text.Append(" [").Append(i.sprite.name).Append(']');
+                        break;
+                }
+            }
+            text.AppendLine();
+            foreach (GameObject child in Engine.Objects.Where(o => o.transform.parent == go.transform))
+            {
+                Line(child, depth + 1);
+            }
+        }
+        foreach (GameObject go in root != null ? new[] { root } : Engine.Objects.Where(o => o.transform.parent == null && o.activeSelf).ToArray())
+        {
+            Line(go, 0);
+        }
+        return text.ToString();
+    }
+
+    // Scene building helpers: an object, optionally under a parent, with its components.
+    public static GameObject Make(string name, GameObject parent = null, bool active = true)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.SetParent(parent?.transform);
+        go.SetActive(active);
+        return go;
+    }
+
+    public static Text MakeText(string name, GameObject parent = null, string text = "")
+    {
+        Text t = Make(name, parent).AddComponent<Text>();
+        t.text = text;
+        return t;
+    }
+
+    public static AudioSource MakeAudio(string name, GameObject parent)
+    {
+        AudioSource source = Make(name, parent).AddComponent<AudioSource>();
+        source.clip = new AudioClip { name = name + "Clip" };
+        return source;
+    }
+
+    private static void Sound()
+    {
+        GameObject go = Make("SoundManager");
+        SoundManager sound = go.AddComponent<SoundManager>();
+        sound.buttonAudio = MakeAudio("ButtonAudio", go);
+        sound.diceAudio = MakeAudio("DiceAudio", go);
+        sound.dismissalAudio = MakeAudio("DismissalAudio", go);
+    }
+}

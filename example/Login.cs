@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public static partial class Host
+{
+    private static void LoginMenu()
+    {
+        GameObject profile = Make("PlayerProfile");
+        PlayerProfile player = profile.AddComponent<PlayerProfile>();
+        player.feedback = MakeText("ProfileFeedback", profile);
+        player.blockingPanel = Make("ProfileBlockingPanel", profile, false);
+        Sound();
+        GameObject blockingPanel = Make("BlockingPanel", null, false);
+        GooglePlayServices google = Make("GooglePlayServices").AddComponent<GooglePlayServices>();
+        google.toast = MakeText("Toast");
+        google.blockinPanel = blockingPanel;
+        FacebookScript facebook = Make("FacebookScript").AddComponent<FacebookScript>();
+        facebook.loginResult = MakeText("LoginResult");
+        facebook.buttonText = MakeText("ButtonText", null, "Facebook");
+        facebook.feedback = MakeText("Feedback");
+        facebook.comingSoon = Make("ComingSoon", null, false);
+        facebook.blockinPanel = blockingPanel;
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PlayerController : MonoBehaviour
+{
+    public GameObject[] pieces;
+}

@@ -1,0 +1,33 @@
+// Stand-in for Unity's UI (UnityEngine.UI): texts, images, buttons and toggles keep what the
+// scripts set; nothing is drawn.
+namespace UnityEngine.UI
+{
+    public class Graphic : MonoBehaviour
+    {
+        public Color color { get; set; } = new Color(1, 1, 1);
+    }
+
+    public class Text : Graphic
+    {
+        public string text { get; set; } = string.Empty;
+    }
+
+    public class Image : Graphic
+    {
+        public Sprite sprite { get; set; }
+    }
+
+    public class Selectable : MonoBehaviour
+    {
+        public bool interactable { get; set; } = true;
+    }
+
+    public class Button : Selectable
+    {
+    }
+
+    public class Toggle : Selectable
+    {
+        public bool isOn { get; set; }
+    }
+}
