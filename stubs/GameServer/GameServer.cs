@@ -99,7 +99,7 @@ public sealed class GameServer : IDisposable
         string path = request.Url.AbsolutePath.TrimEnd('/');
         string body = new StreamReader(request.InputStream, Encoding.UTF8).ReadToEnd();
         string last = path.Substring(path.LastIndexOf('/') + 1);
-        if (request.HttpMethod == "GET" && path.StartsWith("/api/getuser/"))
+        if (request.HttpMethod == "GET" && path == "/api/getuser/" + last)
         {
             Users.TryGetValue(Uri.UnescapeDataString(last), out Dictionary<string, object> user);
             string list = user == null ? "[]" : "[" + Python(new Dictionary<string, object>
@@ -129,7 +129,7 @@ public sealed class GameServer : IDisposable
             Dictionary<string, object> user = AddUser(username, Value(form, "first_name"), Value(form, "email"), Value(form, "password"), Value(form, "last_name"), Value(form, "profile_pic"));
             Reply(response, 201, JsonConvert.SerializeObject(user));
         }
-        else if (request.HttpMethod == "PUT" && path.StartsWith("/api/update"))
+        else if (request.HttpMethod == "PUT" && path.StartsWith("/api/update") && path.Count(c => c == '/') == 3)
         {
             if (!Users.TryGetValue(Uri.UnescapeDataString(last), out Dictionary<string, object> user))
             {

@@ -13,7 +13,7 @@ namespace GooglePlayGames
 
         public string id => authenticated ? accountId : string.Empty;
         public string userName => authenticated ? accountName : string.Empty;
-        public bool authenticated { get; private set; }
+        public bool authenticated { get; internal set; }
 
         public void Authenticate(Action<bool> callback)
         {
@@ -34,6 +34,7 @@ namespace GooglePlayGames
         {
             Instance.user.accountId = id;
             Instance.user.accountName = userName;
+            Instance.user.authenticated = false;
         }
 
         public static PlayGamesPlatform Activate()

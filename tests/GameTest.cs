@@ -1,0 +1,44 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts the game afresh through the host, against one backend stand-in.
+/// </summary>
+public abstract class GameTest
+{
+    protected static readonly GameServer Server = new GameServer();
+    protected readonly string DataPath = Path.Combine(Path.GetTempPath(), "ludo-test-" + Guid.NewGuid());
+
+    protected GameTest()
+    {
+        Engine.Reset();
+        Server.Users.Clear();
+        typeof(GameManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        SettingsManager.settings = new SettingsManager();
+        Facebook.Unity.FB.LogOut();
+        Host.Start(Server, DataPath);
+        Engine.Frame();
+    }
+
+    /// <summary>Types the commands into the host, as a player would.</summary>
+    protected static void Run(params string[] commands)
+    {
+        foreach (string command in commands)
+        {
+            Host.Command(command);
+        }
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    protected static string Scene => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
+    protected static GameObject Find(string name) => GameObject.Find(name);
+    protected static string TextOf(string name) => Find(name).GetComponent<Text>().text;
+    protected static T Get<T>(string name) => Find(name).GetComponent<T>();
+}
