@@ -24,6 +24,10 @@ public static partial class Host
     private static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>
     {
         ["LoginMenu"] = LoginMenu,
+        ["OnlineWelcomeScene"] = OnlineWelcomeScene,
+        ["GameConfiguration"] = Configuration,
+        ["1On1GameConfiguration"] = Configuration,
+        ["4PlayerGameConfiguration"] = Configuration,
     };
 
     /// <summary>Points the game at the backend, sets up the device and opens the first scene.</summary>
@@ -88,8 +92,12 @@ public static partial class Host
             case "wait" when words.Length > 1:
                 Engine.Run(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture));
                 break;
+            case "show" when words.Length == 1:
+                Console.Write(Show());
+                break;
             case "show":
-                Console.Write(Show(words.Length > 1 ? Find(rest(1)) : null));
+                GameObject shown = Find(rest(1));
+                Console.Write(shown == null ? string.Empty : Show(shown));
                 break;
             case "scene":
                 Console.WriteLine(SceneManager.GetActiveScene().name);

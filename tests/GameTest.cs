@@ -37,6 +37,30 @@ public abstract class GameTest
         Assert.Empty(Engine.Exceptions);
     }
 
+    /// <summary>Opens a scene as a load from the previous one would, and runs its first frame.</summary>
+    protected static void Open(string scene)
+    {
+        UnityEngine.SceneManagement.SceneManager.LoadScene(scene);
+        Run("wait 0.02", "wait 0.02");
+    }
+
+    /// <summary>What the game prints while the commands run.</summary>
+    protected static string Output(params string[] commands)
+    {
+        TextWriter console = Console.Out;
+        StringWriter output = new StringWriter();
+        Console.SetOut(output);
+        try
+        {
+            Run(commands);
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        return output.ToString();
+    }
+
     protected static string Scene => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
     protected static GameObject Find(string name) => GameObject.Find(name);
     protected static string TextOf(string name) => Find(name).GetComponent<Text>().text;
