@@ -28,6 +28,8 @@ public static partial class Host
         ["GameConfiguration"] = Configuration,
         ["1On1GameConfiguration"] = Configuration,
         ["4PlayerGameConfiguration"] = Configuration,
+        ["GamePlay 1"] = () => OfflineGame(false),
+        ["GamePlay 2"] = () => OfflineGame(true),
     };
 
     /// <summary>Points the game at the backend, sets up the device and opens the first scene.</summary>

@@ -1,27 +1,34 @@
 using UnityEngine;
 
+/// <summary>
+/// A piece of an online game: the same rules, played through its PlayerControllerOnline.
+/// </summary>
 public class PieceHandlerOnline : PieceHandler
 {
-    public bool isAlive;
-    public bool isActive;
-    public bool isFinished;
-    public bool isJoint;
-    public bool isSafe;
-    public bool canGoHome;
-
-    public void SetActive(int move)
+    public override void DoTheThing(int index)
     {
+        int value = moves[index];
+        PlayerControllerOnline player = GetComponentInParent<PlayerControllerOnline>();
+        if (isJoint)
+        {
+            player.BreakJoint(gameObject);
+        }
+        Step(value);
+        if (!onsavehouse && !isSafe && player.DestroyApponant(path[pos]))
+        {
+            player.setCanGoHome();
+        }
+        if (!onsavehouse)
+        {
+            player.MakeJoint(gameObject);
+        }
+        player.PlaceMultiplePiecesAtSamePos(pos);
+        player.UpdateMoves(value);
+        player.ActivatePieces();
     }
 
-    public void SetDeactive()
+    protected override bool IsBlocked(int steps)
     {
-    }
-
-    public void ClearMoves()
-    {
-    }
-
-    public void DestroyPiece(int pos)
-    {
+        return GameObject.Find("GameController").GetComponent<GameContollerOnline>().IsBlocked(gameObject, steps);
     }
 }
