@@ -222,3 +222,92 @@ public static partial class Host
         WaitingIndicator();
     }
 }
+
+public static partial class Host
+{
+    // Modified1On1 and Modified4Player: the device's player is spawned when the scene opens, each
+    // other one when its client joins.
+    private static void OnlineGame(int count)
+    {
+        Sound();
+        waiting.Clear();
+        Make("NetworkManager").AddComponent<NetworkManager>();
+        GameObject testPanel = TestPanel();
+        GameObject profile = Make("ProfileInfo", null, false);
+        GameContollerOnline game = Make("GameController").AddComponent<GameContollerOnline>();
+        game.board = Make("Board");
+        game.testPanel = testPanel;
+        game.winnerText = MakeText("Winner");
+        game.chatTexts = Texts("Chat", count);
+        game.voiceOn = Make("VoiceOn");
+        game.voiceOff = Make("VoiceOff", null, false);
+        game.profileInfo = profile;
+        game.profileName = MakeText("ProfileName", profile);
+        game.profileLevel = MakeText("ProfileLevel", profile);
+        game.profileWon = MakeText("ProfileWon", profile);
+        Make("Processing");
+        SpriteRenderer[] avatars = Enumerable.Range(0, 4).Select(i => MakeSprite("AvatarChoice" + i, Make("AvatarChoices", null, false), "avatar" + i)).ToArray();
+
+        int[] seats = count == 2 ? new[] { 0, 2 } : new[] { 0, 1, 2, 3 };
+        GameObject[][] pieces = new GameObject[count][];
+        for (int i = 0; i < count; i++)
+        {
+            GameObject player = Make("Player" + i);
+            player.tag = colours[seats[i]].ToLower() + "piece";
+            player.AddComponent<AudioSource>().clip = new AudioClip { name = "voice" };
+            PlayerControllerOnline controller = player.AddComponent<PlayerControllerOnline>();
+            controller.pieces = pieces[i] = Pieces<PieceHandlerOnline>(player, seats[i]);
+            controller.diceButton = OnlineDice(player, i);
+            controller.testPanel = testPanel;
+            GameObject avatar = MakeSprite("Avatar" + i, player).gameObject;
+            OnlinChangingSprites sprites = avatar.AddComponent<OnlinChangingSprites>();
+            sprites.PI1 = avatar.GetComponent<SpriteRenderer>();
+            sprites.OthersSprite = avatars;
+            avatar.AddComponent<ScriptToShowProfileDetails>().pID = i;
+            controller.profilePic = avatar;
+            if (i > 0)
+            {
+                player.SetActive(false);
+                waiting.Add(player);
+            }
+        }
+        Colours(pieces);
+
+        GameObject matchmaking = Make("Matchmaking");
+        matchmaking.AddComponent<Animator>();
+        matchmaking.AddComponent<AudioSource>();
+        ConnectingThemeStop theme = matchmaking.AddComponent<ConnectingThemeStop>();
+        theme.profilePic1 = Make("Player2Pic").AddComponent<Image>();
+        theme.newRend = avatars;
+        theme.scrolingSound = new AudioClip { name = "scrolling" };
+        theme.doneSound = new AudioClip { name = "done" };
+        Make("PhotonLobby").AddComponent<PhotonPlayerLobby>();
+        WaitingIndicator();
+        NetworkServer.Spawn(GameObject.Find("Player0"));
+    }
+
+    /// <summary>
+    /// One more client connects and its player is spawned. That client is another device: while
+    /// its player spawns, the profile id it sends is its own, a user of the backend stand-in.
+    /// </summary>
+    private static void Join()
+    {
+        if (waiting.Count == 0)
+        {
+            Console.WriteLine("[host] nobody is waiting to join here");
+            return;
+        }
+        GameObject player = waiting[0];
+        waiting.RemoveAt(0);
+        string rival = "rival-" + player.name.Substring(6);
+        if (!server.Users.ContainsKey(rival))
+        {
+            server.AddUser(rival, "Rival " + player.name.Substring(6));
+        }
+        string own = PlayerProfile.pProfile.id;
+        PlayerProfile.pProfile.id = rival;
+        player.SetActive(true);
+        NetworkServer.Spawn(player);
+        PlayerProfile.pProfile.id = own;
+    }
+}

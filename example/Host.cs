@@ -30,11 +30,16 @@ public static partial class Host
         ["4PlayerGameConfiguration"] = Configuration,
         ["GamePlay 1"] = () => OfflineGame(false),
         ["GamePlay 2"] = () => OfflineGame(true),
+        ["Modified1On1"] = () => OnlineGame(2),
+        ["Modified4Player"] = () => OnlineGame(4),
     };
 
     /// <summary>Points the game at the backend, sets up the device and opens the first scene.</summary>
+    private static GameServer server;
+
     public static void Start(GameServer server, string dataPath)
     {
+        Host.server = server;
         PlayerProfile.server = server.Url;
         Directory.CreateDirectory(dataPath);
         Application.persistentDataPath = dataPath;
@@ -101,6 +106,9 @@ public static partial class Host
                 GameObject shown = Find(rest(1));
                 Console.Write(shown == null ? string.Empty : Show(shown));
                 break;
+            case "join":
+                Join();
+                break;
             case "scene":
                 Console.WriteLine(SceneManager.GetActiveScene().name);
                 break;
@@ -157,6 +165,9 @@ public static partial class Host
                         break;
                     case Image i when i.sprite != null:
                         text.Append(" [").Append(i.sprite.name).Append(']');
+                        break;
+                    case PieceHandler piece:
+                        text.Append(" at ").Append(piece.pos).Append(piece.isActive ? " (can move " + string.Join(" or ", piece.moves) + ")" : string.Empty);
                         break;
                 }
             }

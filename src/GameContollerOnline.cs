@@ -121,9 +121,13 @@ public class GameContollerOnline : MonoBehaviour
         }
     }
 
+    /// <summary>The roll of the player whose turn it is, in a move list as long as the one the player keeps.</summary>
     public void Play(int num, int num1)
     {
-        players[playerTurn].MakeTurn(new[] { num, num1 }, 2);
+        int[] moves = new int[7];
+        moves[0] = num;
+        moves[1] = num1;
+        players[playerTurn].MakeTurn(moves, 2);
     }
 
     public void ResetTimer(TimerType type)

@@ -34,7 +34,7 @@ public abstract class GameTest
         {
             Host.Command(command);
         }
-        Assert.Empty(Engine.Exceptions);
+        Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
     }
 
     /// <summary>Opens a scene as a load from the previous one would, and runs its first frame.</summary>
