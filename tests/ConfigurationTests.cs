@@ -4,7 +4,6 @@ using Xunit;
 
 public class ConfigurationTests : GameTest
 {
-    private static bool Shown(string name) => Find(name) != null && Find(name).transform.localScale == Vector3.one;
 
     [Fact]
     public void StartResetsTheChoices()
@@ -129,17 +128,9 @@ public class ConfigurationTests : GameTest
         Open("GameConfiguration");
         Run("press ConfigEventHandler OpenStore 0");
         Assert.NotNull(Find("CoinStore"));
-        foreach ((string open, string close, string panel) in new[]
-        {
+        AssertPanelsOpenAndClose("ConfigEventHandler",
             ("OpenStore 1", "CloseStore 1", "TicketStore"), ("OpenSetting", "CloseSettings", "Settings"),
             ("OpenAddFriend", "CloseAddFriends", "FriendsPanel"), ("ConfirmExit", "CancelExit", "ExitPanel"),
-            ("OpenProfileInfo", "CloseProfileInfo", "ProfileInfo"),
-        })
-        {
-            Run("press ConfigEventHandler " + open, "wait 0.5");
-            Assert.True(Shown(panel), panel);
-            Run("press ConfigEventHandler " + close, "wait 0.5");
-            Assert.Equal(Vector3.zero, Find(panel).transform.localScale);
-        }
+            ("OpenProfileInfo", "CloseProfileInfo", "ProfileInfo"));
     }
 }

@@ -61,6 +61,39 @@ public abstract class GameTest
         return output.ToString();
     }
 
+    protected static bool Shown(string name) => Find(name) != null && Find(name).transform.localScale == Vector3.one;
+
+    /// <summary>Each panel grows to full size when opened and shrinks to nothing when closed.</summary>
+    protected static void AssertPanelsOpenAndClose(string script, params (string open, string close, string panel)[] panels)
+    {
+        foreach ((string open, string close, string panel) in panels)
+        {
+            Run("press " + script + " " + open, "wait 0.5");
+            Assert.True(Shown(panel), panel);
+            Run("press " + script + " " + close, "wait 0.5");
+            Assert.Equal(Vector3.zero, Find(panel).transform.localScale);
+        }
+    }
+
+    // The game boards: a die is interactive when it is drawn white; a roll types the test panel's values.
+    protected static bool Interactive(int player) => Get<SpriteRenderer>("Dice" + player).color.r == 1f;
+
+    protected static void Roll(int player, int a, int b, string command = null)
+    {
+        Run("type TestDice " + a, "type TestDice1 " + b, command ?? "tap Dice" + player, "wait 1.2");
+    }
+
+    protected static PieceHandler Piece(string name) => Get<PieceHandler>(name);
+
+    protected static void Place(string name, int pos, bool canGoHome = false)
+    {
+        PieceHandler piece = Piece(name);
+        piece.isAlive = true;
+        piece.pos = pos;
+        piece.canGoHome = canGoHome;
+        piece.transform.localPosition = piece.path[pos];
+    }
+
     protected static string Scene => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
     protected static GameObject Find(string name) => GameObject.Find(name);
     protected static string TextOf(string name) => Find(name).GetComponent<Text>().text;

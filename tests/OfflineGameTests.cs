@@ -3,8 +3,6 @@ using Xunit;
 
 public class OfflineGameTests : GameTest
 {
-    private static PieceHandler Piece(string name) => Get<PieceHandler>(name);
-    private static bool Interactive(int player) => Get<SpriteRenderer>("Dice" + player).color.r == 1f;
 
     private static void Start(string scene, int players = 2, int mode = 0)
     {
@@ -14,19 +12,6 @@ public class OfflineGameTests : GameTest
         Open(scene);
     }
 
-    private static void Roll(int player, int a, int b, string command = null)
-    {
-        Run("type TestDice " + a, "type TestDice1 " + b, command ?? "tap Dice" + player, "wait 1.1");
-    }
-
-    private static void Place(string name, int pos, bool canGoHome = false)
-    {
-        PieceHandler piece = Piece(name);
-        piece.isAlive = true;
-        piece.pos = pos;
-        piece.canGoHome = canGoHome;
-        piece.transform.localPosition = piece.path[pos];
-    }
 
     [Fact]
     public void ARollLeavesTheYardOnASixAndPlaysTheOtherValue()

@@ -5,10 +5,8 @@ using Xunit;
 
 public class OnlineGameTests : GameTest
 {
-    private static PieceHandlerOnline Piece(string name) => Get<PieceHandlerOnline>(name);
     private static PlayerControllerOnline Player(int id) => Get<PlayerControllerOnline>("Player" + id);
     private static GameContollerOnline Game => Get<GameContollerOnline>("GameController");
-    private static bool Interactive(int player) => Get<SpriteRenderer>("Dice" + player).color.r == 1f;
 
     private static void Start(int count, int mode = 0, int team = 0)
     {
@@ -26,19 +24,6 @@ public class OnlineGameTests : GameTest
         Run("wait 0.1");
     }
 
-    private static void Roll(int player, int a, int b)
-    {
-        Run("type TestDice " + a, "type TestDice1 " + b, "tap Dice" + player, "wait 1.2");
-    }
-
-    private static void Place(string name, int pos, bool canGoHome = false)
-    {
-        PieceHandler piece = Piece(name);
-        piece.isAlive = true;
-        piece.pos = pos;
-        piece.canGoHome = canGoHome;
-        piece.transform.localPosition = piece.path[pos];
-    }
 
     [Fact]
     public void PlayersSpawnJoinAndTheFirstTurnGoesToPlayerZero()

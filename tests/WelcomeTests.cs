@@ -7,7 +7,6 @@ public class WelcomeTests : GameTest
 {
     private static PlayerProfile Profile => PlayerProfile.pProfile;
 
-    private static bool Shown(string name) => Find(name) != null && Find(name).transform.localScale == Vector3.one;
 
     [Fact]
     public void HeaderShowsTheProfileAndRefreshesAfterAPurchase()
@@ -59,18 +58,10 @@ public class WelcomeTests : GameTest
     public void PanelsOpenAndClose()
     {
         Open("OnlineWelcomeScene");
-        foreach ((string open, string close, string panel) in new[]
-        {
+        AssertPanelsOpenAndClose("EventHandler",
             ("OpenStore 0", "CloseStore 0", "CoinStore"), ("OpenStore 1", "CloseStore 1", "TicketStore"),
             ("OpenAddFriend", "CloseAddFriends", "FriendsPanel"), ("ConfirmExit", "CancelExit", "ExitPanel"),
-            ("OpenNoAccess", "CloseNoAccess", "NoAccessPanel"),
-        })
-        {
-            Run("press EventHandler " + open, "wait 0.5");
-            Assert.True(Shown(panel), panel);
-            Run("press EventHandler " + close, "wait 0.5");
-            Assert.Equal(Vector3.zero, Find(panel).transform.localScale);
-        }
+            ("OpenNoAccess", "CloseNoAccess", "NoAccessPanel"));
 
         GameManager.Instance.offlinePopUp = true;
         Run("press EventHandler OpenNoAccess", "wait 0.5");
