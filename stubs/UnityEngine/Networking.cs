@@ -131,13 +131,22 @@ namespace UnityEngine.Networking
         {
         }
 
-        private IEnumerable<(FieldInfo field, MethodInfo hook)> HookedFields()
+        private static readonly Dictionary<Type, List<(FieldInfo field, MethodInfo hook)>> hooks = new Dictionary<Type, List<(FieldInfo, MethodInfo)>>();
+
+        // The hooked SyncVar fields of this script's type, in declaration order, looked up once a type.
+        private List<(FieldInfo field, MethodInfo hook)> HookedFields()
         {
-            return GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-                .OrderBy(f => f.MetadataToken)
-                .Select(f => (f, f.GetCustomAttribute<SyncVarAttribute>()?.hook))
-                .Where(p => p.hook != null)
-                .Select(p => (p.f, Engine.Method(GetType(), p.hook, 1)));
+            Type type = GetType();
+            if (!hooks.TryGetValue(type, out List<(FieldInfo, MethodInfo)> found))
+            {
+                hooks[type] = found = type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                    .OrderBy(f => f.MetadataToken)
+                    .Select(f => (f, f.GetCustomAttribute<SyncVarAttribute>()?.hook))
+                    .Where(p => p.hook != null)
+                    .Select(p => (p.f, Engine.Method(type, p.hook, 1)))
+                    .ToList();
+            }
+            return found;
         }
 
         internal static void Spawn(GameObject player)
