@@ -46,7 +46,8 @@ public static partial class Host
     private static GameObject[] Pieces<T>(GameObject player, int colour) where T : PieceHandler
     {
         string tag = colours[colour].ToLower() + "piece";
-        Material[] materials = colours.Select(c => new Material { name = c }).ToArray();
+        // DiceOptionController takes blue, green, red, yellow at 0 to 3.
+        Material[] materials = new[] { "Blue", "Green", "Red", "Yellow" }.Select(c => new Material { name = c }).ToArray();
         return Enumerable.Range(0, 4).Select(p =>
         {
             GameObject piece = MakeSprite(colours[colour] + (p + 1), player, colours[colour].ToLower()).gameObject;

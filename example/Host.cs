@@ -68,7 +68,7 @@ public static partial class Host
         }
     }
 
-    /// <summary>Runs one typed command, then one frame; false for quit.</summary>
+    /// <summary>Runs one typed command, then one frame; false once the application quits.</summary>
     public static bool Command(string line)
     {
         string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
@@ -85,9 +85,16 @@ public static partial class Host
             case "press" when words.Length > 2:
                 GameObject target = Find(words[1]);
                 object[] args = words.Length > 3 ? new object[] { rest(3) } : new object[0];
-                if (target != null && !target.GetComponents<Component>().Any(c => Engine.Invoke(c, words[2], args)))
+                try
                 {
-                    Console.WriteLine("[host] " + words[1] + " has no " + words[2]);
+                    if (target != null && !target.GetComponents<Component>().Any(c => Engine.Invoke(c, words[2], args)))
+                    {
+                        Console.WriteLine("[host] " + words[1] + " has no " + words[2]);
+                    }
+                }
+                catch (Exception e) when (e is FormatException || e is OverflowException || e is InvalidCastException)
+                {
+                    Console.WriteLine("[host] " + words[2] + " does not take " + rest(3));
                 }
                 break;
             case "type" when words.Length > 1:
@@ -97,7 +104,14 @@ public static partial class Host
                 Each(Find(words[1]), c => { if (c is Toggle t) t.isOn = words[2] == "on"; });
                 break;
             case "wait" when words.Length > 1:
-                Engine.Run(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture));
+                if (float.TryParse(words[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float seconds))
+                {
+                    Engine.Run(seconds);
+                }
+                else
+                {
+                    Console.WriteLine("[host] wait takes seconds, such as wait 1.5");
+                }
                 break;
             case "show" when words.Length == 1:
                 Console.Write(Show());
@@ -120,7 +134,8 @@ public static partial class Host
                 break;
         }
         Engine.Frame();
-        return true;
+        // A script's Application.Quit ends the program as quit does.
+        return !Application.QuitCalled;
     }
 
     private static GameObject Find(string name)

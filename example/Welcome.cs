@@ -88,7 +88,8 @@ public static partial class Host
         Sound();
         ConfigEventHandler config = Make("ConfigEventHandler").AddComponent<ConfigEventHandler>();
         config.aniTime = 0.5f;
-        config.CoinStore = Panel("CoinStore");
+        // ConfigEventHandler.OpenStore(0) only activates the coin store: it stands at full size.
+        config.CoinStore = Make("CoinStore", null, false);
         config.TicketStore = Panel("TicketStore");
         config.friendsPanel = Panel("FriendsPanel");
         config.settings = Panel("Settings");

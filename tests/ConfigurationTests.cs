@@ -127,7 +127,7 @@ public class ConfigurationTests : GameTest
     {
         Open("GameConfiguration");
         Run("press ConfigEventHandler OpenStore 0");
-        Assert.NotNull(Find("CoinStore"));
+        Assert.True(Shown("CoinStore"));
         AssertPanelsOpenAndClose("ConfigEventHandler",
             ("OpenStore 1", "CloseStore 1", "TicketStore"), ("OpenSetting", "CloseSettings", "Settings"),
             ("OpenAddFriend", "CloseAddFriends", "FriendsPanel"), ("ConfirmExit", "CancelExit", "ExitPanel"),

@@ -11,7 +11,7 @@ using Xunit;
 /// <summary>
 /// Each test starts the game afresh through the host, against one backend stand-in.
 /// </summary>
-public abstract class GameTest
+public abstract class GameTest : IDisposable
 {
     protected static readonly GameServer Server = new GameServer();
     protected readonly string DataPath = Path.Combine(Path.GetTempPath(), "ludo-test-" + Guid.NewGuid());
@@ -26,6 +26,8 @@ public abstract class GameTest
         Host.Start(Server, DataPath);
         Engine.Frame();
     }
+
+    public void Dispose() => Directory.Delete(DataPath, true);
 
     /// <summary>Types the commands into the host, as a player would.</summary>
     protected static void Run(params string[] commands)

@@ -117,6 +117,7 @@ public class LoginTests : GameTest
 
         Assert.Equal("OnlineWelcomeScene", Scene);
         Assert.True(GameManager.Instance.offlinePopUp);
+        Assert.Contains("NameText", Output("wait 0.1", "show"));
     }
 
     [Fact]

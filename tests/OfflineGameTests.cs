@@ -190,6 +190,7 @@ public class OfflineGameTests : GameTest
         PlayerPrefs.SetInt("player2pic", 1);
         Start("GamePlay 1");
         Assert.Equal(("horse0", "horse2"), (Get<SpriteRenderer>("Blue1").sprite.name, Get<SpriteRenderer>("Green4").sprite.name));
+        Assert.Equal("Green", Get<SpriteRenderer>("Green4Options").material.name);
         Run("press RandomColorsPieces changingSpriteButton");
         Assert.Equal((1, "voiceOn"), (PlayerPrefs.GetInt("ChatVoice"), Get<UnityEngine.UI.Image>("Player1Voice").sprite.name));
         Run("press RandomColorsPieces changingSpriteButton");

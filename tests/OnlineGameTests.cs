@@ -53,6 +53,19 @@ public class OnlineGameTests : GameTest
     }
 
     [Fact]
+    public void TheReadmesOnlineExampleTypedAsItStandsPlaysWithoutTheFallback()
+    {
+        Run("press GooglePlayServices signinasGuest", "wait 1", "press EventHandler enableTestPanel", "press EventHandler OpenConfiguration 1",
+            "press ConfigEventHandler Play1On1", "join", "type TestDice 6", "type TestDice1 3", "tap Dice0", "wait 1.2");
+        Assert.Null(Find("Processing"));
+        Assert.Equal(4, Piece("Blue1").pos);
+        Roll(1, 6, 2);
+        Assert.Equal(3, Piece("Green1").pos);
+        Run("wait 41");
+        Assert.Equal("Modified1On1", Scene);
+    }
+
+    [Fact]
     public void ARollThroughTheHooksMovesTheOnlyPieceAndPassesTheTurn()
     {
         Start(2);

@@ -134,8 +134,7 @@ public class WelcomeTests : GameTest
         Profile.offlinemode("Fay", "f-1", 1, 0, 0, 0, 0, 0, 0, 0, 0);
         Open("OnlineWelcomeScene");
         Assert.Contains("[open url] https://games-studio.example/contact-us/", Output("press EventHandler ContactUs"));
-        Run("press EventHandler ExitGame");
-        Assert.True(Application.QuitCalled);
+        Assert.False(Host.Command("press EventHandler ExitGame"));
         Assert.Contains("Fay", File.ReadAllText(DataPath + "/PlayerProfile.dat"));
 
         Run("press EventHandler Play1On1");

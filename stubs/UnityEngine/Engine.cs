@@ -378,6 +378,7 @@ namespace UnityEngine
             coroutines.Clear();
             Exceptions.Clear();
             PlayerPrefs.DeleteAll();
+            Application.QuitCalled = false;
             frameCount = 0;
             pendingScene = null;
             activeScene = default;
@@ -409,6 +410,8 @@ namespace UnityEngine
                     AwakeTree(go);
                 }
             }
+            // As in Unity, a new scene's scripts have run Start before any input reaches them.
+            StartScripts(Live());
         }
 
         internal static void LoadScene(string name)
@@ -419,13 +422,8 @@ namespace UnityEngine
         /// <summary>Runs one frame: Start, Update, coroutines, SyncVar hooks, then the frame's end.</summary>
         public static void Frame()
         {
-            List<MonoBehaviour> live = objects.Where(o => o.activeInHierarchy)
-                .SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
-            foreach (MonoBehaviour script in live.Where(s => !s.started && Runs(s)))
-            {
-                script.started = true;
-                Invoke(script, "Start");
-            }
+            List<MonoBehaviour> live = Live();
+            StartScripts(live);
             foreach (MonoBehaviour script in live.Where(s => s.started && Runs(s)))
             {
                 Invoke(script, "Update");
@@ -468,6 +466,20 @@ namespace UnityEngine
             for (long frames = (long)Math.Round(seconds / Step); frames > 0; frames--)
             {
                 Frame();
+            }
+        }
+
+        private static List<MonoBehaviour> Live()
+        {
+            return objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
+        }
+
+        private static void StartScripts(List<MonoBehaviour> live)
+        {
+            foreach (MonoBehaviour script in live.Where(s => !s.started && Runs(s)))
+            {
+                script.started = true;
+                Invoke(script, "Start");
             }
         }
 

@@ -9,7 +9,10 @@ namespace UnityEngine.UI
 
     public class Text : Graphic
     {
-        public string text { get; set; } = string.Empty;
+        private string value = string.Empty;
+
+        // As Unity's Text, a null text is kept as an empty one.
+        public string text { get => value; set => this.value = value ?? string.Empty; }
     }
 
     public class Image : Graphic
