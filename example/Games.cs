@@ -117,7 +117,7 @@ public static partial class Host
             c.testDice = testPanel.transform.GetChild(0).GetComponent<Text>();
             c.testDice1 = testPanel.transform.GetChild(1).GetComponent<Text>();
         }
-        return d.die.GetComponent<DiceController>();
+        return Buttons(d.die.GetComponent<DiceController>(), "add", "subtract", "forOfflinePlayer1");
     }
 
     private static GameObject OnlineDice(GameObject player, int n)
@@ -135,6 +135,7 @@ public static partial class Host
             c.indicator = d.indicator;
             c.previousTurns = d.turns;
         }
+        Buttons(d.die.GetComponent<DiceControllerOnline>(), "add", "subtract");
         return d.die;
     }
 
@@ -142,8 +143,8 @@ public static partial class Host
     private static GameObject TestPanel()
     {
         GameObject panel = Make("TestPanel");
-        MakeText("TestDice", panel, "6");
-        MakeText("TestDice1", panel, "6");
+        MakeInput("TestDice", panel, "6");
+        MakeInput("TestDice1", panel, "6");
         return panel;
     }
 
@@ -155,7 +156,7 @@ public static partial class Host
     // Piece sprites by animal picks, and the voice button.
     private static void Colours(GameObject[][] pieces)
     {
-        RandomColorsPieces colours = Make("RandomColorsPieces").AddComponent<RandomColorsPieces>();
+        RandomColorsPieces colours = Buttons(Make("RandomColorsPieces").AddComponent<RandomColorsPieces>(), "changingSpriteButton");
         colours.fourPlayers = pieces.Length == 4;
         SpriteRenderer[] Set(int i) => i < pieces.Length ? pieces[i].Select(p => p.GetComponent<SpriteRenderer>()).ToArray() : null;
         colours.P1Pieces = Set(0);

@@ -37,6 +37,11 @@ public static partial class Host
     /// <summary>Points the game at the backend, sets up the device and opens the first scene.</summary>
     private static GameServer server;
 
+    // What a user reaches in the scene: the handlers that each object's buttons call, as Unity's
+    // inspector wires a Button's OnClick to a script's method, and the input fields.
+    private static readonly Dictionary<GameObject, string[]> buttons = new Dictionary<GameObject, string[]>();
+    private static readonly HashSet<GameObject> inputs = new HashSet<GameObject>();
+
     public static void Start(GameServer server, string dataPath)
     {
         Host.server = server;
@@ -58,6 +63,8 @@ public static partial class Host
     private static void Build(string scene)
     {
         Console.WriteLine("[scene] " + scene);
+        buttons.Clear();
+        inputs.Clear();
         if (scenes.TryGetValue(scene, out Action build))
         {
             build();
@@ -85,11 +92,16 @@ public static partial class Host
             case "press" when words.Length > 2:
                 GameObject target = Find(words[1]);
                 object[] args = words.Length > 3 ? new object[] { rest(3) } : new object[0];
+                if (target != null && (!buttons.TryGetValue(target, out string[] handlers) || !handlers.Contains(words[2])))
+                {
+                    Console.WriteLine("[host] no button of " + words[1] + " calls " + words[2]);
+                    break;
+                }
                 try
                 {
                     if (target != null && !target.GetComponents<Component>().Any(c => Engine.Invoke(c, words[2], args)))
                     {
-                        Console.WriteLine("[host] " + words[1] + " has no " + words[2]);
+                        Console.WriteLine("[host] " + words[2] + (args.Length == 0 ? " needs a value" : " takes no value"));
                     }
                 }
                 catch (Exception e) when (e is FormatException || e is OverflowException || e is InvalidCastException)
@@ -98,7 +110,13 @@ public static partial class Host
                 }
                 break;
             case "type" when words.Length > 1:
-                Each(Find(words[1]), c => { if (c is Text t) t.text = rest(2); });
+                GameObject field = Find(words[1]);
+                if (field != null && !inputs.Contains(field))
+                {
+                    Console.WriteLine("[host] " + words[1] + " is no input field");
+                    break;
+                }
+                Each(field, c => { if (c is Text t) t.text = rest(2); });
                 break;
             case "toggle" when words.Length > 2:
                 Each(Find(words[1]), c => { if (c is Toggle t) t.isOn = words[2] == "on"; });
@@ -213,6 +231,21 @@ public static partial class Host
         Text t = Make(name, parent).AddComponent<Text>();
         t.text = text;
         return t;
+    }
+
+    /// <summary>A text that the user types into.</summary>
+    public static Text MakeInput(string name, GameObject parent = null, string text = "")
+    {
+        Text input = MakeText(name, parent, text);
+        inputs.Add(input.gameObject);
+        return input;
+    }
+
+    /// <summary>The handlers of the script that the scene's buttons call.</summary>
+    public static T Buttons<T>(T script, params string[] handlers) where T : Component
+    {
+        buttons[script.gameObject] = handlers;
+        return script;
     }
 
     public static AudioSource MakeAudio(string name, GameObject parent)

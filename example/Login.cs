@@ -10,10 +10,10 @@ public static partial class Host
         player.blockingPanel = Make("ProfileBlockingPanel", profile, false);
         Sound();
         GameObject blockingPanel = Make("BlockingPanel", null, false);
-        GooglePlayServices google = Make("GooglePlayServices").AddComponent<GooglePlayServices>();
+        GooglePlayServices google = Buttons(Make("GooglePlayServices").AddComponent<GooglePlayServices>(), "SignIn", "signinasGuest", "OfflinePlay", "ShowLeaderBoard");
         google.toast = MakeText("Toast");
         google.blockinPanel = blockingPanel;
-        FacebookScript facebook = Make("FacebookScript").AddComponent<FacebookScript>();
+        FacebookScript facebook = Buttons(Make("FacebookScript").AddComponent<FacebookScript>(), "LoginWithFacebook", "Open", "Close", "PlayOffline");
         facebook.loginResult = MakeText("LoginResult");
         facebook.buttonText = MakeText("ButtonText", null, "Facebook");
         facebook.feedback = MakeText("Feedback");

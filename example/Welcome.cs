@@ -23,7 +23,9 @@ public static partial class Host
     {
         Sound();
         Make("PlayFabLogin").AddComponent<PlayFabLogin>();
-        EventHandler menu = Make("EventHandler").AddComponent<EventHandler>();
+        EventHandler menu = Buttons(Make("EventHandler").AddComponent<EventHandler>(), "Play1On1", "OpenStore", "CloseStore", "OpenConfiguration",
+            "enableTestPanel", "OpenNoAccess", "CloseNoAccess", "OpenSetting", "CloseSettings", "UpdateSetting", "OpenAddFriend", "CloseAddFriends",
+            "ExitGame", "ConfirmExit", "CancelExit", "OpenProfileInfo", "CloseProfileInfo", "GoToRootScene", "firstScene", "ContactUs");
         menu.aniTime = 0.5f;
         menu.CoinStore = Panel("CoinStore");
         menu.TicketStore = Panel("TicketStore");
@@ -54,7 +56,9 @@ public static partial class Host
         menu.winRateText = MakeText("ProfileWinRate", info);
         MakeText("FlagText", Make("FlagButton"), "0");
 
-        Purchaser shop = Make("ShopManager").AddComponent<Purchaser>();
+        Purchaser shop = Buttons(Make("ShopManager").AddComponent<Purchaser>(), "GetPricesFromStore", "BuyConsumable", "BuyNonConsumable",
+            "BuySubscription", "RestorePurchases", "AddWithdrawCoin", "GetAccountInfo", "SubmitAccountInfo", "CloseAccountPanel",
+            "OpenWithdrawConfirmation", "CloseWithdrawConfirmation", "SendWithdrawRequest");
         shop.oneDollar = MakeText("Price10", menu.CoinStore);
         shop.fiveDollar = MakeText("Price50", menu.CoinStore);
         shop.tenDollar = MakeText("Price100", menu.CoinStore);
@@ -66,18 +70,18 @@ public static partial class Host
         shop.withdrawButton = Make("WithdrawButton", withdraw).AddComponent<Button>();
         shop.feedback = MakeText("WithdrawFeedback", withdraw);
         shop.accountInfoPanel = Make("AccountInfoPanel", null, false);
-        shop.iban = MakeText("Iban", shop.accountInfoPanel);
-        shop.accHolder = MakeText("AccountHolder", shop.accountInfoPanel);
-        shop.contact = MakeText("Contact", shop.accountInfoPanel);
+        shop.iban = MakeInput("Iban", shop.accountInfoPanel);
+        shop.accHolder = MakeInput("AccountHolder", shop.accountInfoPanel);
+        shop.contact = MakeInput("Contact", shop.accountInfoPanel);
         shop.wConfirmationPanel = Make("WithdrawConfirmation", null, false);
         shop.ACK = MakeText("WithdrawAck", shop.wConfirmationPanel);
         shop.wFeedbackPanel = Make("WithdrawFeedbackPanel", null, false);
 
-        LeagueController league = Make("LeagueController").AddComponent<LeagueController>();
+        LeagueController league = Buttons(Make("LeagueController").AddComponent<LeagueController>(), "EnterLeague", "CloseLeaguePanel");
         league.leaguePanel = Panel("LeaguePanel", true);
         GameObject vibration = Make("ForVibration");
         vibration.AddComponent<AudioSource>();
-        ForVibration forVibration = vibration.AddComponent<ForVibration>();
+        ForVibration forVibration = Buttons(vibration.AddComponent<ForVibration>(), "pressed", "anyPanelOn", "cross", "scrolsoundonTouch", "WellcomeScreenSound");
         forVibration.scrolingSound = new AudioClip { name = "WelcomeLoop" };
         forVibration.sliderPanel = Make("SliderPanel");
     }
@@ -86,7 +90,10 @@ public static partial class Host
     private static void Configuration()
     {
         Sound();
-        ConfigEventHandler config = Make("ConfigEventHandler").AddComponent<ConfigEventHandler>();
+        ConfigEventHandler config = Buttons(Make("ConfigEventHandler").AddComponent<ConfigEventHandler>(), "Play1On1", "Play4Player", "PlayOffline",
+            "OnGameModeUpdate", "OnPlayerCountUpdate", "AddBet", "freeModeIndx", "OneModeIndx", "TwoModeIndx", "ThreeModeIndx", "FourModeIndx",
+            "FiveModeIndx", "SixModeIndx", "GoBack", "backkk", "OpenStore", "CloseStore", "OpenSetting", "CloseSettings", "OpenAddFriend",
+            "CloseAddFriends", "ConfirmExit", "CancelExit", "OpenProfileInfo", "CloseProfileInfo");
         config.aniTime = 0.5f;
         // ConfigEventHandler.OpenStore(0) only activates the coin store: it stands at full size.
         config.CoinStore = Make("CoinStore", null, false);
@@ -106,18 +113,18 @@ public static partial class Host
         config.gameModes = new[] { "Classic", "Master", "Quick" };
         GameObject names = Make("Players");
         config.players = Enumerable.Range(0, 4).Select(i => Make("Player" + i, names, i < 2)).ToArray();
-        config.playerNames = config.players.Select((p, i) => MakeText("PlayerName" + i, p, "Player " + (i + 1))).ToArray();
+        config.playerNames = config.players.Select((p, i) => MakeInput("PlayerName" + i, p, "Player " + (i + 1))).ToArray();
         MakeText("GameTypeText", Make("GameType"), "1 vs 1");
         Panel("Config", true);
 
-        ModeToggelController modes = Make("ModeToggelController").AddComponent<ModeToggelController>();
+        ModeToggelController modes = Buttons(Make("ModeToggelController").AddComponent<ModeToggelController>(), "UpdateMode");
         modes.modes = new[] { MakeToggle("Mode0", null, true), MakeToggle("Mode1", null), MakeToggle("Mode2", null) };
         modes.panel = modes.modes.Select(m => { m.gameObject.AddComponent<Image>(); return m.gameObject; }).ToArray();
         modes.active = new Color(1, 1, 1);
         modes.notActive = new Color(0.4f, 0.4f, 0.4f);
-        PlayerToggleController count = Make("PlayerToggleController").AddComponent<PlayerToggleController>();
+        PlayerToggleController count = Buttons(Make("PlayerToggleController").AddComponent<PlayerToggleController>(), "UpdateSelection");
         count.toggles = new[] { MakeToggle("Count2", null, true), MakeToggle("Count3", null), MakeToggle("Count4", null) };
         count.players = config.players;
-        Make("ConfigController").AddComponent<ConfigController>();
+        Buttons(Make("ConfigController").AddComponent<ConfigController>(), "PlayGame", "Quit");
     }
 }

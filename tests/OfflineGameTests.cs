@@ -210,7 +210,7 @@ public class OfflineGameTests : GameTest
         Assert.Null(Find("ProfileInfo"));
         Run("tap Avatar1");
         Assert.Equal("Computer", TextOf("ProfileName"));
-        Run("press GameController OpenProfileInfo 0");
+        Get<GameContoller>("GameController").OpenProfileInfo(0);
         Assert.Equal(("2", "3 of 7"), (TextOf("ProfileLevel"), TextOf("ProfileWon")));
     }
 }

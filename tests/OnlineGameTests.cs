@@ -186,11 +186,14 @@ public class OnlineGameTests : GameTest
     public void ChatVoiceAndRoomName()
     {
         Start(2);
-        Run("press Player1 CmdSendMessage hello", "press Player0 CmdvoiceChangingOnOff 0");
+        Player(1).CmdSendMessage("hello");
+        Player(0).CmdvoiceChangingOnOff(0);
+        Run("wait 0.02");
         Assert.Equal("hello\n", TextOf("Chat1"));
         Assert.NotNull(Find("VoiceOff"));
         Assert.Null(Find("VoiceOn"));
-        Run("press Player0 CmdvoiceChangingOnOff 1");
+        Player(0).CmdvoiceChangingOnOff(1);
+        Run("wait 0.02");
         Assert.NotNull(Find("VoiceOn"));
     }
 
@@ -198,10 +201,12 @@ public class OnlineGameTests : GameTest
     public void PlayersLeaveAndTheLastOneWins()
     {
         Start(4);
-        Run("press Player3 CmdIsPlayingChange False");
+        Player(3).CmdIsPlayingChange(false);
+        Run("wait 0.02");
         Assert.Null(Find("Yellow1"));
         Assert.Equal(string.Empty, TextOf("Winner"));
-        Run("press Player1 CmdLeaveTheGame 1", "press Player2 CmdLeaveTheGame 2");
+        Player(1).CmdLeaveTheGame(1);
+        Player(2).CmdLeaveTheGame(2);
         Assert.Equal("Me Myself wins!", TextOf("Winner"));
     }
 

@@ -70,6 +70,17 @@ public class StoreTests : GameTest
     }
 
     [Fact]
+    public void TypedCommandsReachOnlyTheScenesButtonsAndInputFieldsAndSlipsChangeNothing()
+    {
+        string log = Output("press EventHandler AddTicket 5", "type WithdrawCoins 900", "press ShopManager AddWithdrawCoin abc", "wait x");
+        Assert.Equal(4, log.Split("[host]").Length - 1);
+        Assert.Equal(0f, Profile.currentDiamond);
+        Assert.Equal("0", TextOf("WithdrawCoins"));
+        Run("press ShopManager AddWithdrawCoin 100");
+        Assert.Equal("100", TextOf("WithdrawCoins"));
+    }
+
+    [Fact]
     public void WithdrawAmountStaysAboveZeroAndBelowTheBalance()
     {
         Assert.False(Get<Button>("WithdrawButton").interactable);
@@ -79,7 +90,8 @@ public class StoreTests : GameTest
         Run("press ShopManager AddWithdrawCoin 400", "press ShopManager AddWithdrawCoin -100");
         Assert.Equal("100", TextOf("WithdrawCoins"));
 
-        Run("type WithdrawCoins 500", "press ShopManager GetAccountInfo");
+        Profile.currentGold = 100;
+        Run("press ShopManager GetAccountInfo");
         Assert.Equal("Coins should be less than balance!", TextOf("WithdrawFeedback"));
         Assert.Null(Find("AccountInfoPanel"));
         Run("wait 2");
