@@ -33,7 +33,7 @@ public class GameContoller : MonoBehaviour
             key += i;
             players[i].SetActive(i < count);
             Player(i).playerName = vitrualPlayer ? (i == 0 ? PlayerProfile.pProfile.name : "Computer") : PlayerPrefs.GetString(key, "Player " + (i + 1));
-            names[i].text = Player(i).playerName;
+            names[i].text = i < count ? Player(i).playerName : string.Empty;
         }
         TakeTurn(0);
     }
@@ -53,13 +53,19 @@ public class GameContoller : MonoBehaviour
                 Player(i).dice.SetDiceInteraction(false);
             }
         }
-        Player(turn).dice.SetDiceInteraction(true);
+        // The computer's dice answer no tap: they turn on only for its own roll.
+        Player(turn).dice.SetDiceInteraction(!IsComputer(Player(turn)));
         Player(turn).dice.ClearPreviousTurns();
         GameManager.Instance.oneTimePostionsCheck = false;
-        if (vitrualPlayer && turn == 1)
+        if (IsComputer(Player(turn)))
         {
             StartCoroutine(ComputerRoll());
         }
+    }
+
+    public bool IsComputer(PlayerController player)
+    {
+        return vitrualPlayer && player == Player(1);
     }
 
     public void Play(int num, int num1)
@@ -83,7 +89,7 @@ public class GameContoller : MonoBehaviour
         {
             NextTurn();
         }
-        else if (vitrualPlayer && turn == 1)
+        else if (IsComputer(player))
         {
             StartCoroutine(ComputerMove());
         }
@@ -133,6 +139,7 @@ public class GameContoller : MonoBehaviour
     IEnumerator ComputerRoll()
     {
         yield return new WaitForSeconds(1);
+        Player(1).dice.SetDiceInteraction(true);
         Player(1).dice.ComputerPlayer();
     }
 

@@ -132,6 +132,11 @@ public class GameContollerOnline : MonoBehaviour
 
     public void ResetTimer(TimerType type)
     {
+        // A piece timer needs a piece to move: after a capture the capturer's roll timer stays.
+        if (type == TimerType.Piece && !players[playerTurn].pieces.Any(p => p.GetComponent<PieceHandler>().isActive))
+        {
+            return;
+        }
         timerType = type;
         timeLeft = 10;
         timerRunning = false;

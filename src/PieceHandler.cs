@@ -75,7 +75,9 @@ public class PieceHandler : MonoBehaviour
 
     void OnMouseDown()
     {
-        if (!isActive)
+        // The computer moves its own pieces: a tap on one does nothing.
+        PlayerController player = GetComponentInParent<PlayerController>();
+        if (!isActive || (player != null && GameObject.Find("GameController").GetComponent<GameContoller>().IsComputer(player)))
         {
             return;
         }

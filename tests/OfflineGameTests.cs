@@ -135,7 +135,7 @@ public class OfflineGameTests : GameTest
     {
         Start("GamePlay 1", 3);
         Assert.Null(Find("Player3"));
-        Assert.Equal("Player 3", TextOf("Name2"));
+        Assert.Equal(("Player 3", string.Empty), (TextOf("Name2"), TextOf("Name3")));
         for (int player = 0; player < 3; player++)
         {
             Assert.True(Interactive(player));
@@ -171,6 +171,25 @@ public class OfflineGameTests : GameTest
         Run("wait 10");
         Assert.True(Interactive(0));
         Assert.False(GameManager.Instance.oneTimePostionsCheck);
+    }
+
+    [Fact]
+    public void TheComputersDiceAndPiecesAnswerNoTap()
+    {
+        Start("GamePlay 2");
+        Place("Green1", 10);
+        Roll(0, 1, 1);
+        Assert.False(Interactive(1));
+        Run("tap Dice1");
+        for (int frame = 0; frame < 100 && !Piece("Green1").isActive; frame++)
+        {
+            Run("wait 0.02");
+        }
+        Run("tap Green1");
+        Assert.Equal(10, Piece("Green1").pos);
+        Run("wait 2");
+        Assert.Equal(12, Piece("Green1").pos);
+        Assert.True(Interactive(0));
     }
 
     [Fact]

@@ -109,6 +109,8 @@ public class OnlineGameTests : GameTest
         Run("tap Blue2");
         Assert.True(Interactive(0));
         Assert.Equal(0, PlayerPrefs.GetInt("repeatTurn"));
+        Run("wait 11");
+        Assert.Equal("dice4", Get<SpriteRenderer>("Turn0_0").sprite.name);
     }
 
     [Fact]
