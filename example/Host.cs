@@ -90,24 +90,7 @@ public static partial class Host
                 Each(Find(rest(1)), c => Engine.Invoke(c, "OnMouseDown"));
                 break;
             case "press" when words.Length > 2:
-                GameObject target = Find(words[1]);
-                object[] args = words.Length > 3 ? new object[] { rest(3) } : new object[0];
-                if (target != null && (!buttons.TryGetValue(target, out string[] handlers) || !handlers.Contains(words[2])))
-                {
-                    Console.WriteLine("[host] no button of " + words[1] + " calls " + words[2]);
-                    break;
-                }
-                try
-                {
-                    if (target != null && !target.GetComponents<Component>().Any(c => Engine.Invoke(c, words[2], args)))
-                    {
-                        Console.WriteLine("[host] " + words[2] + (args.Length == 0 ? " needs a value" : " takes no value"));
-                    }
-                }
-                catch (Exception e) when (e is FormatException || e is OverflowException || e is InvalidCastException)
-                {
-                    Console.WriteLine("[host] " + words[2] + " does not take " + rest(3));
-                }
+                Press(Find(words[1]), words[2], words.Length > 3 ? new object[] { rest(3) } : new object[0]);
                 break;
             case "type" when words.Length > 1:
                 GameObject field = Find(words[1]);
@@ -154,6 +137,31 @@ public static partial class Host
         Engine.Frame();
         // A script's Application.Quit ends the program as quit does.
         return !Application.QuitCalled;
+    }
+
+    // A press on one of the scene's buttons: the handler that it calls, with the typed value.
+    private static void Press(GameObject target, string handler, object[] args)
+    {
+        if (target == null)
+        {
+            return;
+        }
+        if (!buttons.TryGetValue(target, out string[] handlers) || !handlers.Contains(handler))
+        {
+            Console.WriteLine("[host] no button of " + target.name + " calls " + handler);
+            return;
+        }
+        try
+        {
+            if (!target.GetComponents<Component>().Any(c => Engine.Invoke(c, handler, args)))
+            {
+                Console.WriteLine("[host] " + handler + (args.Length == 0 ? " needs a value" : " takes no value"));
+            }
+        }
+        catch (Exception e) when (e is FormatException || e is OverflowException || e is InvalidCastException)
+        {
+            Console.WriteLine("[host] " + handler + " does not take " + args[0]);
+        }
     }
 
     private static GameObject Find(string name)
