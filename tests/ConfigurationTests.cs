@@ -108,18 +108,13 @@ public class ConfigurationTests : GameTest
     public void BackButtonsAndConfigController()
     {
         PlayerPrefs.SetInt("previousScene", 3);
-        Open("GameConfiguration");
-        Run("press ConfigEventHandler GoBack");
-        Assert.Equal("OnlineWelcomeScene", Scene);
-        Open("GameConfiguration");
-        Run("press ConfigEventHandler backkk");
-        Assert.Equal("OnlineWelcomeScene", Scene);
-        Open("GameConfiguration");
-        Run("press ConfigController PlayGame");
-        Assert.Equal("GamePlay 1", Scene);
-        Open("GameConfiguration");
-        Run("press ConfigController Quit");
-        Assert.Equal("LoginMenu", Scene);
+        foreach ((string button, string scene) in new[] { ("ConfigEventHandler GoBack", "OnlineWelcomeScene"),
+            ("ConfigEventHandler backkk", "OnlineWelcomeScene"), ("ConfigController PlayGame", "GamePlay 1"), ("ConfigController Quit", "LoginMenu") })
+        {
+            Open("GameConfiguration");
+            Run("press " + button);
+            Assert.Equal(scene, Scene);
+        }
     }
 
     [Fact]
