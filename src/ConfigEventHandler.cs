@@ -183,8 +183,8 @@ public class ConfigEventHandler : MonoBehaviour
 
     private void Animate(GameObject gob, Vector3 scale)
     {
-        // The object shrinks to the given scale, and the completion callback named Disable
-        // receives the object itself.
+        // The object shrinks to the given scale, and this script's Disable then receives the
+        // object itself.
         iTween.ScaleTo(
             gob,
             iTween.Hash(
@@ -193,6 +193,7 @@ public class ConfigEventHandler : MonoBehaviour
                 "easetype", iTween.EaseType.easeOutBounce,
                 "islocal", true,
                 "oncomplete", "Disable",
+                "oncompletetarget", gameObject,
                 "oncompleteparams", gob
                 )
             );
@@ -225,9 +226,13 @@ public class ConfigEventHandler : MonoBehaviour
         {
             SoundManager.buttonAudioSource.Play();
         }
-        // The coin store appears at once without animation, while the ticket store scales in.
+        // The coin store appears at once at full size, without animation, while the ticket store
+        // scales in.
         if (type == 0)
+        {
+            CoinStore.transform.localScale = Vector3.one;
             CoinStore.SetActive(true);
+        }
         else if (type == 1)
             AnimateWhileEnabeling(TicketStore);
     }

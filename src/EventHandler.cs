@@ -5,7 +5,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Main menu controller. Panels open by being activated and scaled up to full size with a bounce,
-/// and close by scaling to zero, with a completion message named "Disable".
+/// and close by scaling to zero, then Disable deactivates them.
 /// </summary>
 public class EventHandler : MonoBehaviour
 {
@@ -117,6 +117,7 @@ public class EventHandler : MonoBehaviour
             "easetype", iTween.EaseType.easeOutBounce,
             "islocal", true,
             "oncomplete", "Disable",
+            "oncompletetarget", gameObject,
             "oncompleteparams", gob));
 
     }

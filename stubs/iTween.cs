@@ -1,6 +1,7 @@
 // Stand-in for iTween, an engine add-on that no registry serves. A tween runs over its "time"
 // (1 s by default) of simulated time, sets the target scale or rotation, then sends "oncomplete"
-// with "oncompleteparams" to the tweened object. Easing is not drawn, so every tween is linear.
+// with "oncompleteparams" to "oncompletetarget", by default the tweened object. Easing is not
+// drawn, so every tween is linear.
 using System;
 using System.Collections;
 using UnityEngine;
@@ -68,7 +69,7 @@ public class iTween : MonoBehaviour
             Destroy(this);
             if (args["oncomplete"] is string method)
             {
-                gameObject.SendMessage(method, args["oncompleteparams"]);
+                (args["oncompletetarget"] as GameObject ?? gameObject).SendMessage(method, args["oncompleteparams"]);
             }
         }
     }

@@ -52,7 +52,7 @@ public class ConfigurationTests : GameTest
         Assert.True(Shown("Player2"));
         Assert.Null(Find("Player3"));
         Run("press ConfigEventHandler OnPlayerCountUpdate 0", "wait 0.5");
-        Assert.Equal(Vector3.zero, Find("Player2").transform.localScale);
+        Assert.Null(Find("Player2"));
     }
 
     [Fact]
@@ -121,11 +121,11 @@ public class ConfigurationTests : GameTest
     public void PanelsOpenAndClose()
     {
         Open("GameConfiguration");
-        Run("press ConfigEventHandler OpenStore 0");
-        Assert.True(Shown("CoinStore"));
-        AssertPanelsOpenAndClose("ConfigEventHandler",
+        AssertPanelsOpenAndClose("ConfigEventHandler", ("OpenStore 0", "CloseStore 0", "CoinStore"),
             ("OpenStore 1", "CloseStore 1", "TicketStore"), ("OpenSetting", "CloseSettings", "Settings"),
             ("OpenAddFriend", "CloseAddFriends", "FriendsPanel"), ("ConfirmExit", "CancelExit", "ExitPanel"),
             ("OpenProfileInfo", "CloseProfileInfo", "ProfileInfo"));
+        Run("press ConfigEventHandler OpenStore 0");
+        Assert.True(Shown("CoinStore"));
     }
 }

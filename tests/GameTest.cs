@@ -65,7 +65,7 @@ public abstract class GameTest : IDisposable
 
     protected static bool Shown(string name) => Find(name) != null && Find(name).transform.localScale == Vector3.one;
 
-    /// <summary>Each panel grows to full size when opened and shrinks to nothing when closed.</summary>
+    /// <summary>Each panel grows to full size when opened, and shrinks and goes when closed.</summary>
     protected static void AssertPanelsOpenAndClose(string script, params (string open, string close, string panel)[] panels)
     {
         foreach ((string open, string close, string panel) in panels)
@@ -73,7 +73,7 @@ public abstract class GameTest : IDisposable
             Run("press " + script + " " + open, "wait 0.5");
             Assert.True(Shown(panel), panel);
             Run("press " + script + " " + close, "wait 0.5");
-            Assert.Equal(Vector3.zero, Find(panel).transform.localScale);
+            Assert.Null(Find(panel));
         }
     }
 

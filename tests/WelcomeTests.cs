@@ -47,7 +47,7 @@ public class WelcomeTests : GameTest
         Assert.False(SettingsManager.settings.sound);
         Assert.False(SettingsManager.settings.chat);
         Assert.True(SettingsManager.settings.notification);
-        Assert.Equal(Vector3.zero, Find("Settings").transform.localScale);
+        Assert.Null(Find("Settings"));
 
         int plays = SoundManager.buttonAudioSource.Plays;
         Run("press EventHandler OpenStore 0");
