@@ -87,6 +87,7 @@ public class FacebookScript : MonoBehaviour
 		SoundManager.buttonAudioSource.Play();
 		GameManager.Instance.offlinePopUp = false;
 
+		feedback.gameObject.SetActive(true);
 		feedback.text = "Loading...";
 		blockinPanel.SetActive(true);
 
@@ -100,6 +101,8 @@ public class FacebookScript : MonoBehaviour
 		{
 			//Already Logged in so, Log the user Out
 			LogOut();
+			feedback.text = string.Empty;
+			blockinPanel.SetActive(false);
 		}
 	}
 

@@ -29,8 +29,6 @@ public class GooglePlayServices : MonoBehaviour
         }
 
 
-        GooglePlayGames.PlayGamesPlatform.Activate();
-
         // The ID-token configuration has to be set with InitializeInstance before Activate.
         // Activate makes Play Games the platform behind Social.localUser.
         GooglePlayGames.BasicApi.PlayGamesClientConfiguration config = new GooglePlayGames.BasicApi.PlayGamesClientConfiguration.Builder().RequestIdToken().Build();
@@ -167,10 +165,10 @@ public class GooglePlayServices : MonoBehaviour
     {
         SoundManager.buttonAudioSource.Play();
         GameManager.Instance.offlinePopUp = false;
-        // temp is 0 to 9998, padded by D4, so 7 gives Guest_0007.
+        // temp is 0 to 9998, padded by D4, so 7 gives the name Guest_0007. The id is unique.
         int temp = UnityEngine.Random.Range(0, 9999);
         string pName = "Guest_" + temp.ToString("D4");
-        string pId = "Guest_" + temp.ToString("D4");
+        string pId = "Guest_" + System.Guid.NewGuid().ToString("N");
         toast.text = "Please wait . . . .";
         blockinPanel.SetActive(true);
 

@@ -10,6 +10,7 @@ public class LoginTests : GameTest
     [Fact]
     public void GuestSignInCreatesTheUserThenReusesTheStoredId()
     {
+        Random.InitState(1);
         Run("press GooglePlayServices signinasGuest", "wait 1");
 
         Assert.Equal("OnlineWelcomeScene", Scene);
@@ -24,6 +25,15 @@ public class LoginTests : GameTest
         Assert.Equal("OnlineWelcomeScene", Scene);
         Assert.Single(Server.Users);
         Assert.Equal(id, PlayerProfile.pProfile.id);
+
+        // Another device with the same draw gets an id of its own.
+        string name = PlayerProfile.pProfile.name;
+        PlayerPrefs.SetInt("IDTrue", 0);
+        Random.InitState(1);
+        SceneManager.LoadScene("LoginMenu");
+        Run("wait 0.1", "press GooglePlayServices signinasGuest", "wait 1");
+        Assert.Equal(2, Server.Users.Count);
+        Assert.Equal(name, PlayerProfile.pProfile.name);
     }
 
     [Fact]
@@ -95,6 +105,8 @@ public class LoginTests : GameTest
         SceneManager.LoadScene("LoginMenu");
         Run("wait 0.1", "press FacebookScript LoginWithFacebook");
         Assert.False(FB.IsLoggedIn);
+        Assert.Null(Find("BlockingPanel"));
+        Assert.Equal(string.Empty, TextOf("Feedback"));
     }
 
     [Fact]
@@ -108,6 +120,8 @@ public class LoginTests : GameTest
         Assert.Null(Find("BlockingPanel"));
         Run("wait 3");
         Assert.Null(Find("Feedback"));
+        Run("press FacebookScript LoginWithFacebook");
+        Assert.Equal("User Cancelled Login!", TextOf("Feedback"));
     }
 
     [Fact]
