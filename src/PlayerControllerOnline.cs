@@ -186,7 +186,7 @@ public class PlayerControllerOnline : NetworkBehaviour {
 	[ClientRpc]
 	public void Rpctest(int someVar)
 	{
-		for (int i = someVar; i >= PlayerPrefs.GetInt ("playerCount"); i -= PlayerPrefs.GetInt ("playerCount")) {
+		for (; someVar >= PlayerPrefs.GetInt ("playerCount"); someVar -= PlayerPrefs.GetInt ("playerCount")) {
 		}
 		currentTurn = someVar;
 	}
@@ -297,6 +297,7 @@ public class PlayerControllerOnline : NetworkBehaviour {
 	{
 		receiveDataVoice = samples;
 		print (GameManager.Instance.voiceDataCounter);
+		fullDataVoice = new float[GameManager.Instance.voiceDataCounter];
 		for (int i = 0; i < GameManager.Instance.voiceDataCounter; i++) {
 
 			fullDataVoice [i] = receiveDataVoice;
@@ -957,7 +958,7 @@ public class PlayerControllerOnline : NetworkBehaviour {
 					print(jsonResult);
 					Fields jsonR = JsonUtility.FromJson<Fields>(jsonResult);
 
-					profile = new Profile(jsonR.first_name,jsonR.username,jsonR.level, jsonR.coins_count, jsonR.coins_count, jsonR.totalTicketValue,jsonR.game_played,jsonR.game_won,0,0);
+					profile = new Profile(jsonR.first_name,jsonR.username,jsonR.level, jsonR.totalEarnings, jsonR.coins_count, jsonR.totalTicketValue,jsonR.game_played,jsonR.game_won,jsonR.twoPlayerGames,jsonR.fourPlayerGames);
 				
 					Debug.Log("Data Recieved: " + profile.name);
 				}
@@ -965,6 +966,7 @@ public class PlayerControllerOnline : NetworkBehaviour {
 					Debug.Log("PlayerInfo Not Found!!!");
 				}
 			}
+			getRequest.Dispose();
 		}
 	}
 

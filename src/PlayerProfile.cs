@@ -265,7 +265,8 @@ public class PlayerProfile : MonoBehaviour
                         .Replace(@"""fields"": ", string.Empty);
                     print(json);
                     var data = JsonUtility.FromJson<Fields>(json);
-                    pro = new Profile(data.first_name, data.username, data.level, data.coins_count, data.coins_count, data.totalTicketValue, data.game_played, data.game_won, 0, 0);
+                    Profile fetched = new Profile(data.first_name, data.username, data.level, data.totalEarnings, data.coins_count, data.totalTicketValue, data.game_played, data.game_won, data.twoPlayerGames, data.fourPlayerGames);
+                    JsonUtility.FromJsonOverwrite(JsonUtility.ToJson(fetched), pro);
                     print("Data Recieved: " + pro.name);
                 }
                 else
@@ -275,6 +276,7 @@ public class PlayerProfile : MonoBehaviour
 
 
             }
+            getRequest.Dispose();
         }
     }
     public IEnumerator GetRoutine(string id, string name)
@@ -337,6 +339,7 @@ public class PlayerProfile : MonoBehaviour
             }
 
         }
+        getRequest.Dispose();
     }
 
     public void offlinemode(string nam, string idd, int lvl, int tearning, int curntgold, int curntdiamod, int tGame, int tWon, int tpGame, int fpGame, float winRat)
@@ -388,6 +391,7 @@ public class PlayerProfile : MonoBehaviour
             form.AddField("last_name", string.Empty);
             form.AddField("profile_pic", string.Empty);
 
+            getRequest.Dispose();
             getRequest = UnityWebRequest.Post(url, form);
 
             yield return getRequest.SendWebRequest();
@@ -413,6 +417,7 @@ public class PlayerProfile : MonoBehaviour
                 PlayerPrefs.SetInt("shouldmove", 1);
             }
         }
+        getRequest.Dispose();
 
     }
     #region BACKUP FUNCTION
@@ -459,6 +464,7 @@ public class PlayerProfile : MonoBehaviour
             print(fieldName+" successfully updated!");
 
         }
+        getRequest.Dispose();
     }
     private IEnumerator UpdateAttribute(string fieldName, float value, string url)
     {
@@ -489,6 +495,7 @@ public class PlayerProfile : MonoBehaviour
             print(fieldName + " successfully updated!");
 
         }
+        getRequest.Dispose();
     }
     #endregion
     #region Backup Function

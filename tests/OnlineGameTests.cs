@@ -197,6 +197,12 @@ public class OnlineGameTests : GameTest
         Player(0).CmdvoiceChangingOnOff(1);
         Run("wait 0.02");
         Assert.NotNull(Find("VoiceOn"));
+
+        GameManager.Instance.voiceDataCounter = 2;
+        GameManager.Instance.voiceDataComplete = true;
+        Player(1).CmdSendVoice(0.5f);
+        Run("wait 0.02");
+        Assert.True(Get<AudioSource>("Player1").isPlaying);
     }
 
     [Fact]
@@ -215,10 +221,13 @@ public class OnlineGameTests : GameTest
     [Fact]
     public void ATappedAvatarShowsThatPlayersProfile()
     {
-        Server.AddUser("rival-1", "Rival 1")["game_played"] = 9;
+        var rival = Server.AddUser("rival-1", "Rival 1");
+        rival["game_played"] = 9;
+        rival["totalEarnings"] = 12;
         Start(2);
         Run("wait 1.2", "tap Avatar1");
         Assert.Equal(("Rival 1", "0 of 9"), (TextOf("ProfileName"), TextOf("ProfileWon")));
+        Assert.Equal(12, Player(1).GetProfile().totalEarnings);
     }
 
     [Fact]

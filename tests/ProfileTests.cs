@@ -54,6 +54,14 @@ public class ProfileTests : GameTest
 
         Assert.Equal(("Kim", "k-1", 8, 2, 1.5f, 3, 25f), (Profile.name, Profile.id, Profile.totalGames, Profile.totalWon, Profile.currentDiamond, Profile.level, Profile.winRate));
         Assert.Equal("OnlineWelcomeScene", Scene);
+
+        user["totalEarnings"] = 40;
+        user["coins_count"] = 7;
+        user["twoPlayerGames"] = 5;
+        Profile fetched = new Profile();
+        Profile.GetProfile("k-1", fetched);
+        Run("wait 0.1");
+        Assert.Equal(("Kim", 40, 7, 5, 8), (fetched.name, fetched.totalEarnings, fetched.currentGold, fetched.twoPlayerGames, fetched.totalGames));
     }
 
     [Fact]

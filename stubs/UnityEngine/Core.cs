@@ -200,6 +200,11 @@ namespace UnityEngine
                 throw new ArgumentException("JSON parse error: " + e.Message, e);
             }
         }
+
+        public static void FromJsonOverwrite(string json, object objectToOverwrite)
+        {
+            JsonConvert.PopulateObject(json, objectToOverwrite, settings);
+        }
     }
 
     public class Sprite : Object

@@ -43,7 +43,7 @@ namespace UnityEngine.Networking
     }
 
     /// <summary>The request is sent when SendWebRequest is called and is done when it answers.</summary>
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         private static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
         private readonly HttpRequestMessage request;
@@ -94,6 +94,11 @@ namespace UnityEngine.Networking
             isDone = true;
             operation.Finish();
             return operation;
+        }
+
+        public void Dispose()
+        {
+            request.Dispose();
         }
     }
 
