@@ -157,9 +157,8 @@ public class DiceController : MonoBehaviour
                     num = int.Parse(testDice.text);
                     num1 = int.Parse(testDice1.text);
                 }
-                // againDice is a bool, so it is either false or true. The doubleAgainDice branch
-                // is never reached.
-                if (GameManager.Instance.againDice == false)
+                // With both flags set, againDice is taken first and doubleAgainDice on the next roll.
+                if (GameManager.Instance.againDice == false && GameManager.Instance.doubleAgainDice == false)
                 {
                     
                     GameManager.Instance.diceNumbers = num + num1;

@@ -50,8 +50,8 @@ public class DiceControllerOnline : MonoBehaviour
 
     public void DummyClearAll()
     {
-        // Clears only the first three record slots, then empties the count.
-        for (int i = 0; i < 3; i++)
+        // Clears every recorded slot, then empties the count.
+        for (int i = 0; i < turnNum; i++)
         {
             previousTurns[i].GetComponent<SpriteRenderer>().sprite = null;
             preTurns[i] = 0;

@@ -64,7 +64,7 @@ public class ForVibration : MonoBehaviour
     }
     public void scrolsoundonTouch()
     {
-        if (SettingsManager.settings.sound == true)
+        if (SettingsManager.settings.sound == true && scrolingSound != null)
         {
             audioso.PlayOneShot(scrolingSound);
         }

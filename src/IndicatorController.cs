@@ -25,9 +25,9 @@ public class IndicatorController : MonoBehaviour {
         {
             iTween.ScaleTo(gameObject, iTween.Hash(new object[] { 
                 "Scale" , inc, 
-                "easetype" , "speed", 
+                "speed",
                 RTTime,
-                iTween.EaseType.linear,
+                "easetype", iTween.EaseType.linear,
                 "islocal",true,
                 "oncomplete",
                 "Animate1",
@@ -42,9 +42,9 @@ public class IndicatorController : MonoBehaviour {
         {
             iTween.ScaleTo(gameObject, iTween.Hash(new object[] { 
                 "Scale" , inc, 
-                "easetype" , "speed", 
+                "speed",
                 RTTime,
-                iTween.EaseType.linear,
+                "easetype", iTween.EaseType.linear,
                 "islocal",true,
                 "oncomplete",
                 "Animate",

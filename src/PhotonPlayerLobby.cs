@@ -44,6 +44,10 @@ public class PhotonPlayerLobby : Photon.MonoBehaviour
     private IEnumerator Example()
     {
         yield return new WaitForSeconds(3);
+        while (!PhotonNetwork.connectedAndReady)
+        {
+            yield return null;
+        }
         if(GameManager.Instance.roomName != string.Empty)
         {
             PhotonNetwork.JoinRoom(GameManager.Instance.roomName);
@@ -63,7 +67,7 @@ public class PhotonPlayerLobby : Photon.MonoBehaviour
 
 
     //if you try to join a random room but fail, then this function will run
-    public virtual void OnJoinRandomFailed(short returnCode, string message)
+    public virtual void OnPhotonRandomJoinFailed(object[] codeAndMsg)
     {
         Debug.Log("Tried to Join a random Game But Failed....");
         createRoom();
@@ -82,7 +86,7 @@ public class PhotonPlayerLobby : Photon.MonoBehaviour
     }
 
     //if you have tried to crate a room, but failed then this function will run
-    public virtual void OnCreateRoomFailed(short returnCode, string message)
+    public virtual void OnPhotonCreateRoomFailed(object[] codeAndMsg)
     {
         Debug.Log("Tried to create a new room but failed....");
         createRoom();

@@ -177,11 +177,12 @@ public class RandomColorsPieces : MonoBehaviour
             }
 
         }
-        // This runs after both branches above, so when fourPlayers is set and player3pic or
-        // player4pic is 0 to 3, these picks overwrite the P3 and P4 sprites chosen there. A
-        // missing key reads as 0, which still overwrites with the Tiger entries.
-        int indx3 = PlayerPrefs.GetInt("player3pic", 0);
-        int indx4 = PlayerPrefs.GetInt("player4pic", 0);
+        // When players 1 and 2 picked different animals and fourPlayers is set, a player3pic or
+        // player4pic of 0 to 3 overwrites the P3 and P4 sprites chosen there. A missing key reads
+        // as 0, which still overwrites with the Tiger entries. A shared pick gives players 1 and 2
+        // the shades these entries use, so the P3 and P4 sprites of the first branch stay.
+        int indx3 = indx == indxx ? -1 : PlayerPrefs.GetInt("player3pic", 0);
+        int indx4 = indx == indxx ? -1 : PlayerPrefs.GetInt("player4pic", 0);
         if (indx3 == 0)
         {
             for (int i = 0; i <= 3; i++)

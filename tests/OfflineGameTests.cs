@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -164,9 +165,11 @@ public class OfflineGameTests : GameTest
         Assert.Equal("Computer", TextOf("Name1"));
         Place("Blue1", 10);
         Place("Green3", 35);
+        GameManager.Instance.doubleAgainDice = true;
         Roll(0, 2, 3);
         Run("tap Blue1", "tap Blue1Option0", "tap Blue1", "type TestDice 6", "type TestDice1 1", "wait 2.6");
         Assert.Equal((0, 41), (Piece("Blue1").pos, Piece("Green3").pos));
+        Assert.Equal((31, false), (GameManager.Instance.diceNumbers, GameManager.Instance.doubleAgainDice));
         Assert.False(GameManager.Instance.attack3P);
         Run("wait 10");
         Assert.True(Interactive(0));
@@ -214,6 +217,11 @@ public class OfflineGameTests : GameTest
         Assert.Equal((1, "voiceOn"), (PlayerPrefs.GetInt("ChatVoice"), Get<UnityEngine.UI.Image>("Player1Voice").sprite.name));
         Run("press RandomColorsPieces changingSpriteButton");
         Assert.Equal(0, PlayerPrefs.GetInt("ChatVoice"));
+
+        PlayerPrefs.SetInt("playerpic", 0);
+        PlayerPrefs.SetInt("player2pic", 0);
+        Start("GamePlay 1", 4);
+        Assert.Equal(4, new[] { "Blue1", "Red1", "Green1", "Yellow1" }.Select(p => Get<SpriteRenderer>(p).sprite.name).Distinct().Count());
     }
 
     [Fact]

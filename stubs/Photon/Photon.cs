@@ -42,6 +42,8 @@ public static class PhotonNetwork
 
     public static bool offlineMode;
     public static bool connected { get; private set; }
+    /// <summary>The connection is made at once, so it is ready as soon as it is there.</summary>
+    public static bool connectedAndReady => connected;
     /// <summary>The name of the room this client is in, or null.</summary>
     public static string RoomName { get; private set; }
 
@@ -68,7 +70,7 @@ public static class PhotonNetwork
         KeyValuePair<string, Room> open = rooms.FirstOrDefault(r => r.Value.options.isVisible && Joinable(r.Value));
         if (open.Key == null)
         {
-            Callback("OnJoinRandomFailed", (short)32760, "No match found");
+            Callback("OnPhotonRandomJoinFailed", (object)new object[] { (short)32760, "No match found" });
             return false;
         }
         Enter(open.Key, open.Value);
@@ -79,7 +81,7 @@ public static class PhotonNetwork
     {
         if (rooms.ContainsKey(roomName))
         {
-            Callback("OnCreateRoomFailed", (short)32766, "A game with the specified id already exist.");
+            Callback("OnPhotonCreateRoomFailed", (object)new object[] { (short)32766, "A game with the specified id already exist." });
             return false;
         }
         Room room = new Room { options = roomOptions };
