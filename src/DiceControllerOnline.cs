@@ -63,22 +63,22 @@ public class DiceControllerOnline : MonoBehaviour
     public void SetDiceInteraction(bool interaction)
     {
         isDiceActive = interaction;
-        SpriteRenderer diceParentsrite = this.GetComponent<SpriteRenderer>();
-        SpriteRenderer diceSides = secondDice.GetComponent<SpriteRenderer>();
-        SpriteRenderer dddd = diceParent.GetComponentInParent<SpriteRenderer>();
-        SpriteRenderer dddd1 = diceParent1.GetComponentInParent<SpriteRenderer>();
+        SpriteRenderer mydiceSpriteRenderer = this.GetComponent<SpriteRenderer>();
+        SpriteRenderer mydiceSpriteRenderer1 = secondDice.GetComponent<SpriteRenderer>();
+        SpriteRenderer diceparentrenderer = diceParent.GetComponentInParent<SpriteRenderer>();
+        SpriteRenderer diceparent1renderer = diceParent1.GetComponentInParent<SpriteRenderer>();
         // Alpha stays 0 in both states. Only the tint differs: white while the dice can be tapped,
         // grey (100) while not.
         if (interaction)
         {
-            dddd.color = diceParentsrite.color = new Color32(255, 255, 255, 0);
-            dddd1.color = diceSides.color = new Color32(255, 255, 255, 0);
+            diceparentrenderer.color = mydiceSpriteRenderer.color = new Color32(255, 255, 255, 0);
+            diceparent1renderer.color = mydiceSpriteRenderer1.color = new Color32(255, 255, 255, 0);
             Vibrate();
         }
         else
         {
-            dddd.color = diceParentsrite.color = new Color32(100, 100, 100, 0);
-            dddd1.color = diceSides.color = new Color32(100, 100, 100, 0); ;
+            diceparentrenderer.color = mydiceSpriteRenderer.color = new Color32(100, 100, 100, 0);
+            diceparent1renderer.color = mydiceSpriteRenderer1.color = new Color32(100, 100, 100, 0);
         }
     }
 
@@ -252,20 +252,20 @@ public class DiceControllerOnline : MonoBehaviour
 
     public void add()
     {
-        int num = int.Parse(testDice.text);
-        num++;
-        testDice.text = string.Empty + num;
+        int count = int.Parse(testDice.text);
+        count++;
+        testDice.text = string.Empty + count;
     }
 
     public void subtract()
     {
-        int num = int.Parse(testDice.text);
+        int count = int.Parse(testDice.text);
         // Never goes below zero; add has no upper bound.
-        if (num > 0)
+        if (count > 0)
         {
-            num--;
+            count--;
         }
-        testDice.text = string.Empty + num;
+        testDice.text = string.Empty + count;
     }
 
 
