@@ -6,18 +6,17 @@ public class ForVibration : MonoBehaviour
     public GameObject sliderPanel;
   
     public AudioClip scrolingSound;
-    AudioSource audioso;
+    AudioSource audioSource;
      
-    UnityEngine.SceneManagement.Scene mscene;
-    string nnn;
+    string sceneName;
     public bool ply, stp;
     public void Awake()
     {
         if (scrolingSound != null)
         {
             // The AudioSource is fetched only when a scrolling clip is assigned, so every use of
-            // audioso sits behind that same condition.
-            audioso = GetComponent<AudioSource>();
+            // audioSource sits behind that same condition.
+            audioSource = GetComponent<AudioSource>();
         }
         // Both latches start armed so the first Update starts or stops the loop to match the sound
         // setting.
@@ -25,19 +24,18 @@ public class ForVibration : MonoBehaviour
     }
     public void Start()
     {
-                mscene = UnityEngine.SceneManagement.SceneManager.GetActiveScene();
-                nnn = mscene.name;
-        print(nnn + " + " + SettingsManager.settings.sound);
+                sceneName = UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
+        print(sceneName + " + " + SettingsManager.settings.sound);
         if (SettingsManager.settings.sound == true)
         {
             // The loop starts here only in the welcome scene, while Update also covers the two
             // configuration scenes.
-            if (scrolingSound != null&&   nnn=="OnlineWelcomeScene")
+            if (scrolingSound != null&&   sceneName=="OnlineWelcomeScene")
             {
               
                     print(UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
-                    audioso.clip = scrolingSound;
-                audioso.Play();
+                    audioSource.clip = scrolingSound;
+                audioSource.Play();
                 
                
 
@@ -66,7 +64,7 @@ public class ForVibration : MonoBehaviour
     {
         if (SettingsManager.settings.sound == true && scrolingSound != null)
         {
-            audioso.PlayOneShot(scrolingSound);
+            audioSource.PlayOneShot(scrolingSound);
         }
     }
 
@@ -89,10 +87,10 @@ public class ForVibration : MonoBehaviour
             {
                 if (scrolingSound != null)
                 {
-                    if(nnn=="OnlineWelcomeScene" || nnn == "1On1GameConfiguration" || nnn == "4PlayerGameConfiguration")
+                    if(sceneName=="OnlineWelcomeScene" || sceneName == "1On1GameConfiguration" || sceneName == "4PlayerGameConfiguration")
                     {
                         stp = false;
-                        audioso.Stop();
+                        audioSource.Stop();
                     }
                    
 
@@ -105,10 +103,10 @@ public class ForVibration : MonoBehaviour
             {
                 if (scrolingSound != null)
                 {
-                    if (nnn == "OnlineWelcomeScene" || nnn == "1On1GameConfiguration" || nnn == "4PlayerGameConfiguration")
+                    if (sceneName == "OnlineWelcomeScene" || sceneName == "1On1GameConfiguration" || sceneName == "4PlayerGameConfiguration")
                     {
                         ply = false;
-                        audioso.Play();
+                        audioSource.Play();
                     }
                     
                    
