@@ -349,10 +349,8 @@ public class PlayerControllerOnline : NetworkBehaviour {
 
 	void OnCurrentTurnChange(int cTurn)
 	{
-		int tempC = cTurn;
-		for (; tempC >= PlayerPrefs.GetInt("playerCount"); tempC -= PlayerPrefs.GetInt("playerCount"))
+		for (; cTurn >= PlayerPrefs.GetInt("playerCount"); cTurn -= PlayerPrefs.GetInt("playerCount"))
 			;
-		cTurn = tempC;
 		GameObject.Find("GameController").GetComponent<GameContollerOnline>().ChangeTurn(cTurn);
 		if (isLocalPlayer && id == cTurn) {
 			CmdSetClearFlag (-1);
@@ -481,8 +479,7 @@ public class PlayerControllerOnline : NetworkBehaviour {
 				finished++;
 		}
 		if (finished > 0) {
-			int x = PlayerPrefs.GetInt ("mode");
-			if (x == 2)
+			if (PlayerPrefs.GetInt ("mode") == 2)
 				return true;
 			if (finished == 4)
 				return true;
@@ -519,7 +516,7 @@ public class PlayerControllerOnline : NetworkBehaviour {
 			GameObject.Find ("GameController").GetComponent<GameContollerOnline> ().StartTimer ();
 		}
 
-		bool Backup = false;
+		bool allInYard = false;
 
 		if (c == 4) {
 			if (!pieces [0].gameObject.GetComponent<PieceHandlerOnline> ().isAlive &&
@@ -530,11 +527,11 @@ public class PlayerControllerOnline : NetworkBehaviour {
 			    pieces [2].gameObject.GetComponent<PieceHandlerOnline> ().isActive &&
 			    !pieces [3].gameObject.GetComponent<PieceHandlerOnline> ().isAlive &&
 			    pieces [3].gameObject.GetComponent<PieceHandlerOnline> ().isActive) {
-				Backup = true;
+				allInYard = true;
 			}
 		}
 		if (!pieces [0].gameObject.GetComponent<PieceHandlerOnline> ().isAlive &&
-		         pieces [0].gameObject.GetComponent<PieceHandlerOnline> ().isActive && Backup) {
+		         pieces [0].gameObject.GetComponent<PieceHandlerOnline> ().isActive && allInYard) {
 			
 			Debug.Log (" Done move " );
 			pieces [0].gameObject.GetComponent<PieceHandlerOnline> ().DoTheThing (0);
@@ -667,16 +664,16 @@ public class PlayerControllerOnline : NetworkBehaviour {
 		    pieces [3].gameObject.GetComponent<PieceHandlerOnline> ().isAlive &&
 		    pieces [3].gameObject.GetComponent<PieceHandlerOnline> ().isAlive && pieces[3].gameObject.GetComponent<PieceHandlerOnline>().onsavehouse) {
 			print("-----------------On Save Home 3------------------");
-			DiceControllerOnline dd = diceButton.GetComponent<DiceControllerOnline>();
-			dd.dice3d1.gameObject.SetActive (false); dd.onsavehouelast = true;
+			DiceControllerOnline dice = diceButton.GetComponent<DiceControllerOnline>();
+			dice.dice3d1.gameObject.SetActive (false); dice.onsavehouelast = true;
 		} else if (pieces [3].gameObject.GetComponent<PieceHandlerOnline> ().isFinished &&
 			pieces [1].gameObject.GetComponent<PieceHandlerOnline> ().isFinished &&
 			pieces [2].gameObject.GetComponent<PieceHandlerOnline> ().isFinished &&
 			pieces [0].gameObject.GetComponent<PieceHandlerOnline> ().isAlive &&
 			pieces [0].gameObject.GetComponent<PieceHandlerOnline> ().isAlive && pieces[0].gameObject.GetComponent<PieceHandlerOnline>().onsavehouse) {
 			print("-----------------On Save Home 0------------------");
-			DiceControllerOnline dd = diceButton.GetComponent<DiceControllerOnline>();
-			dd.dice3d1.gameObject.SetActive (false); dd.onsavehouelast = true;
+			DiceControllerOnline dice = diceButton.GetComponent<DiceControllerOnline>();
+			dice.dice3d1.gameObject.SetActive (false); dice.onsavehouelast = true;
 		}
 		else if (pieces [0].gameObject.GetComponent<PieceHandlerOnline> ().isFinished &&
 			pieces [3].gameObject.GetComponent<PieceHandlerOnline> ().isFinished &&
@@ -684,8 +681,8 @@ public class PlayerControllerOnline : NetworkBehaviour {
 			pieces [1].gameObject.GetComponent<PieceHandlerOnline> ().isAlive &&
 			pieces [1].gameObject.GetComponent<PieceHandlerOnline> ().isAlive && pieces[1].gameObject.GetComponent<PieceHandlerOnline>().onsavehouse) {
 			print("-----------------On Save Home 1------------------");
-			DiceControllerOnline dd = diceButton.GetComponent<DiceControllerOnline>();
-			dd.dice3d1.gameObject.SetActive (false); dd.onsavehouelast = true;
+			DiceControllerOnline dice = diceButton.GetComponent<DiceControllerOnline>();
+			dice.dice3d1.gameObject.SetActive (false); dice.onsavehouelast = true;
 		}
 		else if (pieces [0].gameObject.GetComponent<PieceHandlerOnline> ().isFinished &&
 			pieces [1].gameObject.GetComponent<PieceHandlerOnline> ().isFinished &&
@@ -693,8 +690,8 @@ public class PlayerControllerOnline : NetworkBehaviour {
 			pieces [2].gameObject.GetComponent<PieceHandlerOnline> ().isAlive &&
 			pieces [2].gameObject.GetComponent<PieceHandlerOnline> ().isAlive && pieces[2].gameObject.GetComponent<PieceHandlerOnline>().onsavehouse) {
 			print("-----------------On Save Home 2------------------");
-			DiceControllerOnline dd = diceButton.GetComponent<DiceControllerOnline>();
-			dd.dice3d1.gameObject.SetActive (false); dd.onsavehouelast = true;
+			DiceControllerOnline dice = diceButton.GetComponent<DiceControllerOnline>();
+			dice.dice3d1.gameObject.SetActive (false); dice.onsavehouelast = true;
 		}
 	}
 
@@ -806,9 +803,7 @@ public class PlayerControllerOnline : NetworkBehaviour {
 
 	public bool DestroyApponant(Vector3 v)
 	{
-		bool x = false;
-		x=GameObject.Find ("GameController").GetComponent<GameContollerOnline> ().DesrtroyPiece (v, gameObject.tag);
-		return x;
+		return GameObject.Find ("GameController").GetComponent<GameContollerOnline> ().DesrtroyPiece (v, gameObject.tag);
 	}
 
 	private int GetTotalPiecesAtPosition(int pos)
@@ -849,7 +844,7 @@ public class PlayerControllerOnline : NetworkBehaviour {
 					cor += 0.3f;
 			}
 		}
-		if (pos == 1 || pos == 9 || pos == 14 || pos == 22 || pos == 27 || pos == 35 || pos == 40 || pos == 48 ) {
+		if (PieceHandler.IsSafeSquare (pos)) {
 			if (pieceCount == 1) {
 				if (pos == 1) {
 					for (int i = 0; i < 4; i++) {
@@ -997,29 +992,29 @@ public class PlayerControllerOnline : NetworkBehaviour {
 	{
 		yield return new WaitForSeconds (40);
 		if (!GameManager.Instance.noOffline) {
-			int k = PlayerPrefs.GetInt ("lvl", 0);
+			int level = PlayerPrefs.GetInt ("lvl", 0);
 
-			int c = PlayerPrefs.GetInt ("tgames", 0);
-			c += 1;
-			if (c >= 10) {
-				k = 1;
+			int games = PlayerPrefs.GetInt ("tgames", 0);
+			games += 1;
+			if (games >= 10) {
+				level = 1;
 			}
-			if (c >= 20) {
-				k = 2;
+			if (games >= 20) {
+				level = 2;
 			}
-			if (c >= 30) {
-				k = 3;
+			if (games >= 30) {
+				level = 3;
 			}
-			if (c >= 40) {
-				k = 4;
+			if (games >= 40) {
+				level = 4;
 			}
-			if (c >= 50) {
-				k = 5;
+			if (games >= 50) {
+				level = 5;
 			}
-			GameManager.Instance.Level = k;
-			GameManager.Instance.totalGames = c;
-			PlayerPrefs.SetInt ("lvl", k);
-			PlayerPrefs.SetInt ("tgames", c);
+			GameManager.Instance.Level = level;
+			GameManager.Instance.totalGames = games;
+			PlayerPrefs.SetInt ("lvl", level);
+			PlayerPrefs.SetInt ("tgames", games);
 			PlayerPrefs.SetInt ("mode", 1);
 			GameManager.Instance.noOffline = true;
 			GameManager.Instance.forTimerInOffline = true;	
