@@ -158,13 +158,13 @@ public class ConfigEventHandler : MonoBehaviour
     }
     public void PlayOffline()
     {
-        string str = "playerName";
+        string key = "playerName";
         // The key grows cumulatively. With three players the keys are playerName0, playerName01
         // and playerName012, and playerNames needs playerCount entries.
         for (int i = 0; i < PlayerPrefs.GetInt("playerCount"); i++)
         {
-            str = str + i;
-            PlayerPrefs.SetString(str, playerNames[i].text);
+            key = key + i;
+            PlayerPrefs.SetString(key, playerNames[i].text);
         }
 
         SceneManager.LoadScene("GamePlay 1");

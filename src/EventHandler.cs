@@ -242,17 +242,17 @@ public class EventHandler : MonoBehaviour
         }
         // Each press flips "testpanel" between 0 and 1 and shows the new value on the FlagButton
         // text.
-        Text color = GameObject.Find("FlagButton").GetComponentInChildren<Text>();
+        Text flagText = GameObject.Find("FlagButton").GetComponentInChildren<Text>();
         if (flag)
         {
             PlayerPrefs.SetInt("testpanel", 0);
-            color.text = string.Empty + PlayerPrefs.GetInt("testpanel");
+            flagText.text = string.Empty + PlayerPrefs.GetInt("testpanel");
 
         }
         else
         {
             PlayerPrefs.SetInt("testpanel", 1);
-            color.text = string.Empty + PlayerPrefs.GetInt("testpanel");
+            flagText.text = string.Empty + PlayerPrefs.GetInt("testpanel");
         }
         flag = !flag;
     }

@@ -79,8 +79,8 @@ public class PhotonPlayerLobby : Photon.MonoBehaviour
     {
         //create a unique number to set to your room name
         int randomRoomname = Random.Range(0, 10000);
-        RoomOptions createRoom = new RoomOptions() { isVisible = true, IsOpen = true, maxPlayers = 2 };
-        PhotonNetwork.CreateRoom("Room" + randomRoomname, createRoom);
+        RoomOptions roomOptions = new RoomOptions() { isVisible = true, IsOpen = true, maxPlayers = 2 };
+        PhotonNetwork.CreateRoom("Room" + randomRoomname, roomOptions);
         GameManager.Instance.roomName = "Room" + randomRoomname;
 
     }
