@@ -21,14 +21,14 @@ public class ConnectingThemeStop : MonoBehaviour
         _audio.clip = scrolingSound;
         _audio.loop = true;
         _audio.Play();
-        StartCoroutine(Example());
+        StartCoroutine(StopAfterScrolling());
     }
 
     /// <summary>
     /// Speeds the animator up threefold, lets the scrolling animation run for 5 seconds, then swaps
     /// to the one-shot done sound.
     /// </summary>
-    IEnumerator Example()
+    IEnumerator StopAfterScrolling()
     {
         gameObject.GetComponent<Animator>().speed = 3;
 

@@ -22,7 +22,7 @@ public class PhotonPlayerLobby : Photon.MonoBehaviour
     {
         PhotonNetwork.offlineMode = false;
         PhotonNetwork.ConnectUsingSettings(Version + "." + SceneManagerHelper.ActiveSceneBuildIndex);
-        StartCoroutine(Example());
+        StartCoroutine(JoinOrCreateRoom());
        
     }
 
@@ -41,7 +41,7 @@ public class PhotonPlayerLobby : Photon.MonoBehaviour
         Debug.Log("Player Has Connected To the Photon Master Server");
     }
 
-    private IEnumerator Example()
+    private IEnumerator JoinOrCreateRoom()
     {
         yield return new WaitForSeconds(3);
         while (!PhotonNetwork.connectedAndReady)
