@@ -130,7 +130,7 @@ public class GooglePlayServices : MonoBehaviour
     {
         if (Social.localUser.authenticated)
         {
-            (PlayGamesPlatform.Instance).ShowLeaderboardUI("YOUR_LEADERBOARD_ID");
+            PlayGamesPlatform.Instance.ShowLeaderboardUI("YOUR_LEADERBOARD_ID");
         }
         else
         {
@@ -205,11 +205,11 @@ public class GooglePlayServices : MonoBehaviour
         // which also avoids dividing by zero.
         if (gmPlayed != 0)
         {
-            performance = (float)gmWon / (float)gmPlayed * 100;
+            performance = (float)gmWon / gmPlayed * 100;
         }
         else
         {
-            performance = float.Parse("100");
+            performance = 100;
         }
 
         pName = "OFFLINE";

@@ -319,7 +319,7 @@ public class PlayerProfile : MonoBehaviour
                 var data = JsonUtility.FromJson<Fields>(json);
                 this.name = data.first_name;
                 this.id = data.username;
-                this.fourPlayerGames = data.fourPlayerGames; ;
+                this.fourPlayerGames = data.fourPlayerGames;
                 this.twoPlayerGames = data.twoPlayerGames;
                 this.currentGold = data.coins_count;
                 this.level = data.level;
@@ -437,8 +437,6 @@ public class PlayerProfile : MonoBehaviour
     }
     private IEnumerator UpdateAttribute(string fieldName, int value, string url)
     {
-        WWWForm form = new WWWForm();
-        form.AddField(fieldName, value);
         string json = "{\"" + fieldName + "\": " + value + "}";
         byte[] bytes = System.Text.Encoding.UTF8.GetBytes(json);
         UnityWebRequest getRequest = UnityWebRequest.Put(url, bytes);
@@ -468,8 +466,6 @@ public class PlayerProfile : MonoBehaviour
     }
     private IEnumerator UpdateAttribute(string fieldName, float value, string url)
     {
-        WWWForm form = new WWWForm();
-        form.AddField(fieldName, value.ToString());
         string json = "{\"" + fieldName + "\": " + value.ToString(CultureInfo.InvariantCulture) + "}";
         byte[] bytes = System.Text.Encoding.UTF8.GetBytes(json);
         UnityWebRequest getRequest = UnityWebRequest.Put(url, bytes);

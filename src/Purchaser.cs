@@ -115,7 +115,7 @@ public class Purchaser : MonoBehaviour, IStoreListener
         if (coins + coin < PlayerProfile.pProfile.currentGold && coins + coin > 0)
         {
             coins += coin;
-            float value = (float)coins;
+            float value = coins;
             wCoin.text = string.Empty + value;
             eAmount.text = string.Empty + (value / 100);
             withdrawButton.interactable = true;
