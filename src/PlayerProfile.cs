@@ -359,21 +359,21 @@ public class PlayerProfile : MonoBehaviour
     public IEnumerator CreateNewUser(string id,string name)
     {
         string url = server + "/api/signup";
-        UnityWebRequest getRequest = UnityWebRequest.Get(url);
+        UnityWebRequest request = UnityWebRequest.Get(url);
 
-        yield return getRequest.SendWebRequest();
+        yield return request.SendWebRequest();
 
-        if (getRequest.isNetworkError)
+        if (request.isNetworkError)
         {
-            print("Network Error: " + getRequest.error);
+            print("Network Error: " + request.error);
         }
-        else if (getRequest.isHttpError)
+        else if (request.isHttpError)
         {
-            print("HTTP Error: " + getRequest.error);
+            print("HTTP Error: " + request.error);
         }
-        else if (getRequest.isDone)
+        else if (request.isDone)
         {
-            var json = System.Text.Encoding.UTF8.GetString(getRequest.downloadHandler.data);
+            var json = System.Text.Encoding.UTF8.GetString(request.downloadHandler.data);
 
             
             int total = Regex.Matches(json, "},{").Count + 1;
@@ -391,14 +391,14 @@ public class PlayerProfile : MonoBehaviour
             form.AddField("last_name", string.Empty);
             form.AddField("profile_pic", string.Empty);
 
-            getRequest.Dispose();
-            getRequest = UnityWebRequest.Post(url, form);
+            request.Dispose();
+            request = UnityWebRequest.Post(url, form);
 
-            yield return getRequest.SendWebRequest();
+            yield return request.SendWebRequest();
 
-            if (getRequest.isNetworkError)
+            if (request.isNetworkError)
             {
-                print("Inner Network Error: " + getRequest.error);
+                print("Inner Network Error: " + request.error);
                 if (feedback != null)
                 {
                     feedback.text = "Network Error: Please Check Your Internet Connection";
@@ -406,18 +406,18 @@ public class PlayerProfile : MonoBehaviour
                     PlayerPrefs.SetInt("gmailLogin", 0);
                 }
             }
-            else if (getRequest.isHttpError)
+            else if (request.isHttpError)
             {
-                print("Inner HTTP Error: " + getRequest.responseCode);
+                print("Inner HTTP Error: " + request.responseCode);
                 PlayerPrefs.SetInt("gmailLogin", 0);
             }
-            else if (getRequest.isDone)
+            else if (request.isDone)
             {
                 Save();
                 PlayerPrefs.SetInt("shouldmove", 1);
             }
         }
-        getRequest.Dispose();
+        request.Dispose();
 
     }
     #region BACKUP FUNCTION
@@ -439,59 +439,59 @@ public class PlayerProfile : MonoBehaviour
     {
         string json = "{\"" + fieldName + "\": " + value + "}";
         byte[] bytes = System.Text.Encoding.UTF8.GetBytes(json);
-        UnityWebRequest getRequest = UnityWebRequest.Put(url, bytes);
-        getRequest.SetRequestHeader("Content-Type", "application/json");
+        UnityWebRequest request = UnityWebRequest.Put(url, bytes);
+        request.SetRequestHeader("Content-Type", "application/json");
 
-        yield return getRequest.SendWebRequest();
+        yield return request.SendWebRequest();
         
-        if (getRequest.isNetworkError)
+        if (request.isNetworkError)
         {
-            print("Inner Network Error: " + getRequest.error);
+            print("Inner Network Error: " + request.error);
             if (feedback != null)
             {
                 feedback.text = "Network Error: Please Check Your Internet Connection";
             }
 
         }
-        else if (getRequest.isHttpError)
+        else if (request.isHttpError)
         {
-            print("Update "+fieldName+ " HTTP Error: " + getRequest.responseCode);
+            print("Update "+fieldName+ " HTTP Error: " + request.responseCode);
         }
-        else if (getRequest.isDone)
+        else if (request.isDone)
         {
             print(fieldName+" successfully updated!");
 
         }
-        getRequest.Dispose();
+        request.Dispose();
     }
     private IEnumerator UpdateAttribute(string fieldName, float value, string url)
     {
         string json = "{\"" + fieldName + "\": " + value.ToString(CultureInfo.InvariantCulture) + "}";
         byte[] bytes = System.Text.Encoding.UTF8.GetBytes(json);
-        UnityWebRequest getRequest = UnityWebRequest.Put(url, bytes);
-        getRequest.SetRequestHeader("Content-Type", "application/json");
+        UnityWebRequest request = UnityWebRequest.Put(url, bytes);
+        request.SetRequestHeader("Content-Type", "application/json");
 
-        yield return getRequest.SendWebRequest();
+        yield return request.SendWebRequest();
 
-        if (getRequest.isNetworkError)
+        if (request.isNetworkError)
         {
-            print("Inner Network Error: " + getRequest.error);
+            print("Inner Network Error: " + request.error);
             if (feedback != null)
             {
                 feedback.text = "Network Error: Please Check Your Internet Connection";
             }
 
         }
-        else if (getRequest.isHttpError)
+        else if (request.isHttpError)
         {
-            print("Update " + fieldName + " HTTP Error: " + getRequest.responseCode);
+            print("Update " + fieldName + " HTTP Error: " + request.responseCode);
         }
-        else if (getRequest.isDone)
+        else if (request.isDone)
         {
             print(fieldName + " successfully updated!");
 
         }
-        getRequest.Dispose();
+        request.Dispose();
     }
     #endregion
     #region Backup Function

@@ -65,25 +65,25 @@ public class Purchaser : MonoBehaviour, IStoreListener
         form.AddField("t_user", 1);
 
         string url = PlayerProfile.server + "/api/api/newTransaction";
-        UnityWebRequest getRequest = UnityWebRequest.Post(url, form);
-        yield return getRequest.SendWebRequest();
-        if (getRequest.isNetworkError)
+        UnityWebRequest request = UnityWebRequest.Post(url, form);
+        yield return request.SendWebRequest();
+        if (request.isNetworkError)
         {
-            print("Inner Network Error: " + getRequest.error);
+            print("Inner Network Error: " + request.error);
             if (feedback != null)
             {
                 feedback.text = "Withdraw request couldn't be submitted, please try again later.";
             }
         }
-        else if (getRequest.isHttpError)
+        else if (request.isHttpError)
         {
-            print("Inner HTTP Error: " + getRequest.responseCode);
+            print("Inner HTTP Error: " + request.responseCode);
             if (feedback != null)
             {
                 feedback.text = "Withdraw request couldn't be submitted, please try again later.";
             }
         }
-        else if (getRequest.isDone)
+        else if (request.isDone)
         {
             PlayerProfile.pProfile.AddGold(-1 * int.Parse(wCoin.text));
             eHandler.ShowLessProfile();
